@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Assertions;
+
+public enum DamageGiver
+{
+	MainMissile,
+	BackupMissile,
+	Bomb,
+	Other,
+}

@@ -1,0 +1,5 @@
+public enum Lang
+{
+	JP,
+	EN,
+}

@@ -1,0 +1,5 @@
+namespace Spine {
+	public enum RotateMode {
+		Tangent, Chain, ChainScale
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to RoadWithHard; it exists as a per-stage type.
+/// </summary>
+public class Stage2_Road : RoadWithHard
+{
+}

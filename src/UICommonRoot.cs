@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members; exists so this object is reachable as a GdSingleton.
+/// </summary>
+public class UICommonRoot : GdSingleton<UICommonRoot> {
+	
+}
