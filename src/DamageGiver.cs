@@ -7,4 +7,5 @@ public enum DamageGiver
 	BackupMissile,
 	Bomb,
 	Other,
+	Enemy,
 }

@@ -29,7 +29,7 @@ public class EnemyGuillotineEngine : GdMonoBehaviour {
 		// valid.
 		Destroy(gameObject);
 		// Hits from the player give the mid-size explosion; any other giver gives the small one.
-		if (giver == DamageGiver.Player)
+		if (giver == DamageGiver.MainMissile)
         {
 			ExplosionManager.CreateMid(this.transform.position, true);
 		}

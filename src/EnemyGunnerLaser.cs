@@ -59,7 +59,7 @@ public class EnemyGunnerLaser : GdMonoBehaviour {
 			// While shielded, only player missiles count as a hit; others misfire.
 			if (enableShield)
             {
-				if (giver == DamageGiver.Player)
+				if (giver == DamageGiver.MainMissile)
                 {
 					hitable.SetMissileHitResult(MissileHitResult.Hit);
 					var go = InstantiateGameObject(effShieldBreak, transform.position);

@@ -52,7 +52,7 @@ public class EnemyIronBall : GdMonoBehaviour
 		dir = -Vector2.up;
 
 		// Easy difficulty starts at half speed; it still accelerates up to the full initSpd.
-		if( GameManager.difficulty == Difficulty.Easy ){
+		if( GameManager.difficulty == Difficulty.Normal ){
 			spd = initSpd * 0.5f;
 		}else{
 			spd = initSpd;

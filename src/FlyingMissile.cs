@@ -739,7 +739,7 @@ public class FlyingMissile : GdPoolObject {
 
 
 		// ダメージ付与者の決定
-		DamageGiver damGiver = ( type == Type.Shot ) ? DamageGiver.Player : DamageGiver.Item;
+		DamageGiver damGiver = ( type == Type.Shot ) ? DamageGiver.MainMissile : DamageGiver.BackupMissile;
 
 
 		// 壁に当たった or 当たれない

@@ -247,7 +247,7 @@ public class GameManager : GdSingleton<GameManager> {
 
 
 	// プレイヤーＨＰ回復
-	public static void RecoverPlayerHp( int add ) {
+	public static void RecoverPlayerHp( int add = 1 ) {
 		if ( player != null )
 			instance.playerMissileHolder.RecoverHp( add );
 	}

@@ -10,7 +10,7 @@ public class GameParam : GdSingleton<GameParam> {
     /// </summary>
     public static float scrollSpeed {
         get {
-            return !instance._dbgStopScroll ? ((int)GameManager.difficulty == (int)GameDifficulty.Normal ?
+            return !instance._dbgStopScroll ? ((int)GameManager.difficulty == (int)Difficulty.Normal ?
                  instance._scrollSpeedForNormal : instance._scrollSpeed) : 0f;
         }
     }

@@ -92,7 +92,7 @@ public class Ach_Shot1_ShotLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "ショットLV"+aimLv+"到達";
 			} else {
 				return "Reach Shot LV "+aimLv;
@@ -131,7 +131,7 @@ public class Ach_Shot1_Kill : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return kill+"キル達成";
 			} else {
 				return "Kill "+kill+" enemies";
@@ -171,7 +171,7 @@ public class Ach_Backup1_BackupLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "援護ミサイルLV"+aimLv+"到達";
 			} else {
 				return "Reach Backup Missile LV "+aimLv;
@@ -208,7 +208,7 @@ public class Ach_Backup1_Combo : MMAchievement {
 	
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return combo+"コンボ達成";
 			} else {
 				return "Chain "+combo+" combo";
@@ -247,7 +247,7 @@ public class Ach_Shield1_ShieldLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "シールドLV"+aimLv+"到達";
 			} else {
 				return "Reach Shield LV "+aimLv;
@@ -284,7 +284,7 @@ public class Ach_Shield1_ShieldBreak : MMAchievement {
 	
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "シールドで"+cnt+"回ダメージを防ぐ";
 			} else {
 				return "Absorb damage "+cnt+" times with shield";
@@ -321,7 +321,7 @@ public class Ach_Shot2_ShotLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "ショットLV"+aimLv+"到達";
 			} else {
 				return "Reach Shot LV "+aimLv;
@@ -368,7 +368,7 @@ public class Ach_Shot2_ShotLv0 : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "ショットLV0で"+stageNo+"-"+zoneNo+"クリア";
 			} else {
 				return "Beat "+stageNo+"-"+zoneNo+" with Shot LV 0";
@@ -401,7 +401,7 @@ public class Ach_Shot2_Kill : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return kill+"キル達成";
 			} else {
 				return "Kill "+kill+" enemies";
@@ -440,7 +440,7 @@ public class Ach_Backup2_BackupLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "援護ミサイルLV"+aimLv+"到達";
 			} else {
 				return "Reach Backup Missile LV "+aimLv;
@@ -477,7 +477,7 @@ public class Ach_Backup2_Combo : MMAchievement {
 	
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return combo+"コンボ達成";
 			} else {
 				return "Chain "+combo+" combo";
@@ -520,7 +520,7 @@ public class Ach_Backup2_NoHitWall : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "壁に衝突しないで"+stageNo+"-"+zoneNo+"クリア";
 			} else {
 				return "Beat "+stageNo+"-"+zoneNo+" without hitting a wall";
@@ -552,7 +552,7 @@ public class Ach_Shield2_ShieldLv : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "シールドLV"+aimLv+"到達";
 			} else {
 				return "Reach Shield LV "+aimLv;
@@ -589,7 +589,7 @@ public class Ach_Shield2_ShieldBreak : MMAchievement {
 	
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "シールドで"+cnt+"回ダメージを防ぐ";
 			} else {
 				return "Absorb damage "+cnt+" times with shield";
@@ -635,7 +635,7 @@ public class Ach_Shield2_ShieldLv0 : MMAchievement {
 
 	public override string desc {
 		get {
-			if (GameManager.lang == LangType.Jpn) {
+			if (GameManager.lang == Lang.JP) {
 				return "シールドLV0で"+stageNo+"-"+zoneNo+"クリア";
 			} else {
 				return "Beat "+stageNo+"-"+zoneNo+" with Shield LV 0";

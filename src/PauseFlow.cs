@@ -233,7 +233,7 @@ public class PauseFlow : GdSingleton<PauseFlow>
                     SoundPlayer.Play(seBtn);
                     GdSingleton<MainFlow>.instance.Retry();
                 });
-                if(GameManager.lang == GameManager.LangType.Jp)
+                if(GameManager.lang == Lang.JP)
                     txtConfirm.text =  "1−1からやりなおします\nよろしいですか？";
                 else
                     txtConfirm.text =  "Restart the game\nAre you sure?";
@@ -243,7 +243,7 @@ public class PauseFlow : GdSingleton<PauseFlow>
                     SoundPlayer.Play(seBtn);
                     GdSingleton<MainFlow>.instance.GoToTitle();
                 });
-                if(GameManager.lang == GameManager.LangType.Jp)
+                if(GameManager.lang == Lang.JP)
                     txtConfirm.text = "タイトル画面に戻ります\nよろしいですか？";
                 else
                     txtConfirm.text = "Go back to title\nAre you sure?";

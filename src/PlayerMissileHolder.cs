@@ -293,7 +293,7 @@ public class PlayerMissileHolder : GdMonoBehaviour {
             AddCombo(1, true);
 
             // コンボ無しの時のみ
-            if (combo == HitCombo.None && exp > 0) {
+            if (combo == HitCombo.Reset && exp > 0) {
                 // 爆発キルで敵を倒したご褒美ミサイル発射
                 GdSingleton<MissileGenerator>.instance.LaunchMissile(curCombo);
             }

@@ -28,7 +28,7 @@ public class RoadWithHard : Road {
 		// Easy mode cuts the count to a third. For example, 5 hard blocks over len 120 gives an
 		// interval of 120 / 6 = 20.
 		var zoneHardNum = zoneNo >= hardNum.Length ? 0 : hardNum[zoneNo];
-		if(GameManager.difficulty == GameManager.Difficulty.Easy) {
+		if(GameManager.difficulty == Difficulty.Normal) {
 			zoneHardNum /= 3;
 		}
 		var addHardRate = 1f / (zoneHardNum + 1);

@@ -165,7 +165,7 @@ public class ShotArcMine : GdMonoBehaviour
 			//弾に当たった
 			EnemyManager.MissileHitInfo info = EnemyManager.DamageEnemyByMissile(h.collider.gameObject, h.point, 5, DamageGiver.MainMissile);
 			// Any result other than NoHit counts as contact and triggers activation.
-			if(info.result != MissileHitResult.NoHit) removeBullet = true;
+			if(info.result != MissileHitResult.None) removeBullet = true;
 
 			//敵にダメージを与え、そのときに敵が保持していたシールドが有効だった場合
 			if (info.result == MissileHitResult.Hit)

@@ -265,7 +265,7 @@ public class Stage4Boss : GdMonoBehaviour {
 	/// </summary>
 	void SetEnableHitMissile(bool enable) {
 		this.rendSprite.color = enable ? Color.blue : Color.red;
-		this.missileHitable.SetMissileHitResult(enable ? MissileHitResult.Hit : MissileHitResult.Avoid);
+		this.missileHitable.SetMissileHitResult(enable ? MissileHitResult.Hit : MissileHitResult.None);
 		this.circleCollider.radius = enable ? this.bodyRadius : this.shieldRadius;
 		this.refShield.SetActive(!enable);
 	}

@@ -37,9 +37,9 @@ public class Stage4Boss_eyeball : GdMonoBehaviour {
 	}
 
 	public void SetEnableHitMissile(bool b) {
-		// Sustain keeps the eye hittable by missiles; Break is used while it is still growing so
+		// Hit keeps the eye hittable by missiles; Misfire is used while it is still growing so
 		// missiles do not stay on it.
-		misHitable.SetMissileHitResult(b ? MissileHitResult.Sustain : MissileHitResult.Break);
+		misHitable.SetMissileHitResult(b ? MissileHitResult.Hit : MissileHitResult.Misfire);
 	}
 
 	public void ShootVertically() {

@@ -45,11 +45,11 @@ public class UIFadeFront : GdSingleton<UIFadeFront> {
 	/// <summary>
 	/// This starts a fade and waits until it completes, so callers can sequence steps after it.
 	/// </summary>
-	public static IEnumerator WaitFaded( float sec ) {
+	public static IEnumerator WaitFaded( float sec = UIFader.defSec ) {
 		yield return instance.fader.WaitFaded(sec);
 	}
 
-	public static IEnumerator WaitCleared( float sec ) {
+	public static IEnumerator WaitCleared( float sec = UIFader.defSec ) {
 		yield return instance.fader.WaitCleared(sec);
 	}
 

@@ -72,7 +72,7 @@ public class UIPlayerUpgrade : GdSingleton<UIPlayerUpgrade> {
     /// hidden and only the exit button is offered.
     /// </summary>
     public static void Open(bool forceExit) {
-        if (GameManager.lang == GameManager.Language.Japanese) {
+        if (GameManager.lang == Lang.JP) {
             instance.txtShot.text   = "ミサイルの速度UP";
             instance.txtBackup.text = "援護ミサイル\n発射数UP";
             instance.txtShield.text = "シールドリチャージ\n時間短縮";

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine's HeaderAttribute (only what the game calls).
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+	public class HeaderAttribute : PropertyAttribute {
+		public readonly string header;
+
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's MeshTopology (only what the game calls).
+namespace UnityEngine {
+	public enum MeshTopology {
+		Triangles = 0,
+		Quads = 2,
+		Lines = 3,
+		LineStrip = 4,
+		Points = 5,
+	}
+}

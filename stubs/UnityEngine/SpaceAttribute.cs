@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine's SpaceAttribute (only what the game calls).
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+	public class SpaceAttribute : PropertyAttribute {
+		public readonly float height;
+
+		public SpaceAttribute() { height = 8f; }
+		public SpaceAttribute(float height) { this.height = height; }
+	}
+}
