@@ -1,10 +1,10 @@
 // Stand-in for the Unity engine's Application (only what the game calls).
 using System;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine {
-	// Partial so the screenshot code can add CaptureScreenshot in its own file.
-	public static partial class Application {
+	public static class Application {
 		// Runs as the phone build would: not in the editor, no splash screen.
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
@@ -24,6 +24,44 @@ namespace UnityEngine {
 				Directory.CreateDirectory(dir);
 				return dir;
 			}
+		}
+
+		// The picture is the renderer's part: a blank placeholder PNG of the screen's size (times
+		// superSize) is written where the engine would write the screenshot, relative to the working folder.
+		public static void CaptureScreenshot(string filename, int superSize) {
+			int w = Screen.width * Math.Max(1, superSize), h = Screen.height * Math.Max(1, superSize);
+			byte[] raw = new byte[(w * 3 + 1) * h];
+			MemoryStream idat = new MemoryStream();
+			using (var z = new System.IO.Compression.ZLibStream(idat, System.IO.Compression.CompressionLevel.Optimal, true)) z.Write(raw, 0, raw.Length);
+			MemoryStream png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+			byte[] ihdr = new byte[13];
+			BigEndian(ihdr, 0, w); BigEndian(ihdr, 4, h);
+			ihdr[8] = 8; ihdr[9] = 2;
+			Chunk(png, "IHDR", ihdr);
+			Chunk(png, "IDAT", idat.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			File.WriteAllBytes(filename, png.ToArray());
+		}
+
+		static void Chunk(Stream s, string type, byte[] data) {
+			byte[] head = new byte[8];
+			BigEndian(head, 0, data.Length);
+			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+			s.Write(head, 0, 8);
+			s.Write(data, 0, data.Length);
+			uint crc = 0xffffffff;
+			foreach (byte b in head.Skip(4).Concat(data)) {
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1;
+			}
+			byte[] c = new byte[4];
+			BigEndian(c, 0, (int)~crc);
+			s.Write(c, 0, 4);
+		}
+
+		static void BigEndian(byte[] b, int at, int v) {
+			for (int i = 0; i < 4; i++) b[at + i] = (byte)(v >> (24 - 8 * i));
 		}
 	}
 }

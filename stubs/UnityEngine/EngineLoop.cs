@@ -116,7 +116,15 @@ namespace UnityEngine {
 
 		internal static void ComponentAdded(Component c) {
 			components.Add(c);
-			if (c.gameObject.activeInHierarchy) Activate(c);
+			if (!loading && c.gameObject.activeInHierarchy) Activate(c);
+		}
+
+		// While a scene is built, nothing wakes: as in the engine, the whole scene exists before the first Awake.
+		static bool loading;
+		internal static void Load(Action build) {
+			loading = true;
+			try { build(); } finally { loading = false; }
+			foreach (GameObject go in AllObjects()) if (go.transform.parent == null && go.activeInHierarchy) HierarchyActiveChanged(go, true);
 		}
 
 		static void Activate(Component c) {
@@ -142,6 +150,7 @@ namespace UnityEngine {
 
 		// Called when an object's activeInHierarchy changes: its subtree wakes or sleeps.
 		internal static void HierarchyActiveChanged(GameObject go, bool nowActive) {
+			if (loading) return;
 			List<GameObject> tree = new List<GameObject>();
 			CollectTree(go, tree);
 			foreach (GameObject g in tree) {
@@ -157,7 +166,7 @@ namespace UnityEngine {
 		}
 
 		internal static void EnabledChanged(Behaviour b) {
-			if (!b.gameObject.activeInHierarchy) return;
+			if (loading || !b.gameObject.activeInHierarchy) return;
 			if (b.enabled) Activate(b);
 			else Deactivate(b);
 		}
@@ -233,8 +242,9 @@ namespace UnityEngine {
 
 		// Makes an object a prefab: a template outside the scene that Instantiate copies, never awake itself.
 		public static GameObject MakePrefab(GameObject go) {
-			if (go.activeInHierarchy) HierarchyActiveChanged(go, false);
+			bool was = go.activeInHierarchy;
 			go.isAsset = true;
+			if (was) HierarchyActiveChanged(go, false);
 			return go;
 		}
 

@@ -13,6 +13,8 @@ namespace UnityEngine {
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 
 		// 1 for zero too, as on the engine.
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }

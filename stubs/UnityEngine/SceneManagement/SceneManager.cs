@@ -33,7 +33,7 @@ namespace UnityEngine.SceneManagement {
 			pending = null;
 			EngineLoop.ClearScene();
 			active = name;
-			builders[name]();
+			EngineLoop.Load(builders[name]);
 			sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
 		}
 	}

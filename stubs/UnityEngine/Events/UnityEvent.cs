@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's UnityEvent: an event with no argument.
+using System;
+
+namespace UnityEngine.Events {
+	[Serializable]
+	public class UnityEvent : UnityEventBase {
+		public void AddListener(UnityAction call) { AddCall(call); }
+		public void RemoveListener(UnityAction call) { RemoveCall(call); }
+		public void Invoke() {
+			foreach (Delegate d in Calls()) ((UnityAction)d)();
+		}
+	}
+}

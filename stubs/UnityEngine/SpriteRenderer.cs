@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine's SpriteRenderer: a renderer of one sprite, tinted and flipped.
+namespace UnityEngine {
+	public sealed class SpriteRenderer : Renderer {
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public bool flipX { get; set; }
+		public bool flipY { get; set; }
+
+		// The sprite's box, mirrored about the pivot on a flipped axis.
+		internal override bool GetLocalBounds(out Bounds local) {
+			local = default(Bounds);
+			if (sprite == null) return false;
+			local = sprite.bounds;
+			Vector3 c = local.center;
+			local.center = new Vector3(flipX ? -c.x : c.x, flipY ? -c.y : c.y, c.z);
+			return true;
+		}
+	}
+}
