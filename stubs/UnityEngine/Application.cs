@@ -10,6 +10,10 @@ namespace UnityEngine {
 		public static bool isPlaying { get { return true; } }
 		public static bool isShowingSplashScreen { get { return false; } }
 
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+		public static event LogCallback logMessageReceived;
+		internal static void Log(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
 		// Only stored; the frame loop decides the pace. -1 is the engine's "platform default".

@@ -2,11 +2,16 @@
 using System;
 
 namespace UnityEngine {
-	// Messages go to stderr, so they do not mix with the game's text on stdout.
+	// Messages go to stderr, so they do not mix with the game's text on stdout, and to Application.logMessageReceived.
 	public static class Debug {
-		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+		public static void Log(object message) { Write(message + "", "", LogType.Log); }
+		public static void LogWarning(object message) { Write("Warning: " + message, "", LogType.Warning); }
+		public static void LogError(object message) { Write("Error: " + message, "", LogType.Error); }
+		public static void LogException(Exception exception) { Write("Exception: " + exception.Message, exception.ToString(), LogType.Exception); }
+
+		static void Write(string message, string stackTrace, LogType type) {
+			Console.Error.WriteLine(stackTrace == "" ? message : stackTrace);
+			Application.Log(message, stackTrace, type);
+		}
 	}
 }

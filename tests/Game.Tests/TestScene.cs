@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds a small scene of the game's classes in the engine stand-in and steps it, as the start does.
+/// </summary>
+static class TestScene {
+	static TestScene() {
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs");
+		string[] layers = { "Player", "Wall", "Exp", "Enemy", "EnemyShot" };
+		for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
+		// An exception in the game's code fails the test, as it would stop the job.
+		Application.logMessageReceived += (message, stack, type) => {
+			if (type == LogType.Exception || type == LogType.Error) error = error ?? message + "\n" + stack;
+		};
+	}
+	static string error;
+
+	static void Check() {
+		string e = error;
+		error = null;
+		if (e != null) throw new Xunit.Sdk.XunitException(e);
+	}
+
+	// A new scene: every object of the last one is destroyed, and the scene is built by build.
+	public static void Load(Action build) {
+		Time.timeScale = 1f;
+		SceneManager.RegisterScene("Test", build);
+		error = null;
+		SceneManager.LoadScene("Test");
+		Check();
+	}
+
+	public static void Step(int frames = 1) {
+		for (int i = 0; i < frames; i++) { EngineLoop.Step(); Check(); }
+	}
+
+	// Steps until done() holds; fails after max frames.
+	public static int StepUntil(Func<bool> done, int max = 600) {
+		for (int i = 1; i <= max; i++) {
+			EngineLoop.Step();
+			Check();
+			if (done()) return i;
+		}
+		throw new Xunit.Sdk.XunitException("not done after " + max + " frames");
+	}
+
+	public static GameObject Prefab(string name, params Type[] components) {
+		GameObject go = EngineLoop.MakePrefab(new GameObject(name));
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name, params Type[] components) {
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// Sets a serialized field, as the scene data does.
+	public static T Set<T>(T target, string field, object value) {
+		for (Type t = target.GetType(); t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return target; }
+		}
+		throw new ArgumentException(target.GetType().Name + " has no field " + field);
+	}
+
+	public static object Get(object target, string field) {
+		for (Type t = target.GetType(); t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new ArgumentException(target.GetType().Name + " has no field " + field);
+	}
+}
