@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The renderer's stand-in: writes what a player would see, as text. Each line begins with the frame.
+/// Screen changes (a UI root shown or hidden, an Animator state played on the UI), each text that a
+/// Text shows, a scene load, and once a second a status line.
+/// </summary>
+public static class ScreenText {
+	static TextWriter output;
+	static readonly Dictionary<int, bool> shown = new Dictionary<int, bool>();
+	static readonly Dictionary<int, string> texts = new Dictionary<int, string>();
+
+	public static void Begin(TextWriter writer) {
+		output = writer;
+		SceneManager.sceneLoaded += (scene, mode) => {
+			shown.Clear();
+			texts.Clear();
+			Write("scene " + scene.name + " loaded");
+		};
+		Animator.statePlayed += (animator, state) => {
+			if (animator.GetComponentInParent<Canvas>() != null) Write("anim " + PathOf(animator.transform) + ": " + state);
+		};
+	}
+
+	public static void Write(string line) {
+		if (output != null) output.WriteLine("[" + Time.frameCount.ToString("D5") + "] " + line);
+	}
+
+	public static string PathOf(Transform t) {
+		return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+	}
+
+	// Called after each frame.
+	public static void Frame() {
+		if (output == null) return;
+		// UI roots: the canvases and their children.
+		foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>(true)) {
+			Show(canvas.transform);
+			foreach (Transform child in canvas.transform) Show(child);
+		}
+		foreach (Text text in Object.FindObjectsOfType<Text>()) {
+			int id = text.GetInstanceID();
+			if (texts.TryGetValue(id, out string last) && last == text.text) continue;
+			texts[id] = text.text;
+			if (!string.IsNullOrEmpty(text.text)) Write("text " + PathOf(text.transform) + ": " + text.text.Replace("\n", " / "));
+		}
+		if (Time.frameCount % 60 == 0) Write(Status());
+	}
+
+	static void Show(Transform t) {
+		int id = t.GetInstanceID();
+		bool now = t.gameObject.activeInHierarchy;
+		if (shown.TryGetValue(id, out bool was) && was == now) return;
+		if (was || now) Write((now ? "show " : "hide ") + PathOf(t));
+		shown[id] = now;
+	}
+
+	// Stage and zone, the player's position, HP, level, EXP and combo, the enemies alive.
+	public static string Status() {
+		string s = "status stage " + StageManager.instance.stageNo + "-" + StageManager.instance.zoneNo;
+		if (GameManager.player != null && GameManager.player.gameObject.activeInHierarchy) {
+			PlayerMissileHolder h = GameManager.missileHolder;
+			Vector3 p = GameManager.player.transform.position;
+			s += string.Format(System.Globalization.CultureInfo.InvariantCulture, " | ship ({0:0.00}, {1:0.00}) HP {2}/{3} Lv {4} EXP {5}/{6} combo {7}",
+				p.x, p.y, h.curHp, h.maxHp, h.curLv, SceneKit.Get(h, "curExp"), h.maxExp, h.curCombo);
+		} else s += " | no ship";
+		return s + " | enemies " + EnemyManager.enemyNum;
+	}
+}
