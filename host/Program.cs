@@ -48,6 +48,14 @@ public static class Program {
 				Frames(1);
 				break;
 			case "press": Press(string.Join(" ", cmd, 1, cmd.Length - 1)); Frames(1); break;
+			case "key":
+				// A key down for one frame, or held for N frames.
+				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), cmd[1], true);
+				Input.SetKey(key, true);
+				Frames(cmd.Length > 2 ? int.Parse(cmd[2]) : 1);
+				Input.SetKey(key, false);
+				break;
+			case "scene": SceneManager.LoadScene(cmd[1]); break;
 			case "quit": return false;
 			default: ScreenText.Write("unknown command: " + string.Join(" ", cmd)); break;
 		}

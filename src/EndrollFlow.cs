@@ -212,9 +212,9 @@ public class EndrollFlow : GdMonoBehaviour {
 		//ロゴ
 		EndrollRoot imgLogo = page0.transform.Find("Game or Die").GetComponent<EndrollRoot>();
 		List<EndrollRoot> textName = new List<EndrollRoot>();
-		textName.Add(page0.transform.Find("CreditMember1").GetComponentInChildren<EndrollRoot>());
-		textName.Add(page0.transform.Find("CreditMember2").GetComponentInChildren<EndrollRoot>());
-		textName.Add(page0.transform.Find("CreditMember3").GetComponentInChildren<EndrollRoot>());
+		textName.Add(page0.transform.Find("CreditMember1").GetComponentInChildren<EndrollRoot>(true));
+		textName.Add(page0.transform.Find("CreditMember2").GetComponentInChildren<EndrollRoot>(true));
+		textName.Add(page0.transform.Find("CreditMember3").GetComponentInChildren<EndrollRoot>(true));
 
 		//スペースデブリちょい持たせてから生成開始
 		yield return 1.0f;

@@ -826,8 +826,8 @@ public class FlyingMissile : GdPoolObject {
 				case MissileHitResult.Hit:
 					addExp = info.exp;
 					hitEnemy = true;
-					combo = HitCombo.Add;
 					ReportHit();
+					combo = HitCombo.Add;
 					break;
 
 				// すり抜けた

@@ -17,8 +17,9 @@ public class ObjectGenerator : GdSingleton<ObjectGenerator> {
       Vector2 min, max;
       bool res = instance.GetGenerateRange(orgPos, out min, out max);
 
-      min.x = min.x + (max.x - min.x) * 0.3f;
-      max.x = max.x + (min.x - max.x) * 0.3f;
+      float narrow = (max.x - min.x) * 0.3f;
+      min.x += narrow;
+      max.x -= narrow;
 
       float xExt = 4f;
       min.x = Mathf.Max(-xExt, min.x);

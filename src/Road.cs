@@ -258,8 +258,8 @@ public class Road : GdMonoBehaviour {
 			return null;
 		}
 
-		// If GdRandom.Range excludes its upper bound as usual, the last candidate is never chosen.
-		var idx = rnd.Range(0, canditates.Count - 1);
+		// GdRandom.Range excludes its upper bound, so every candidate can be chosen.
+		var idx = rnd.Range(0, canditates.Count);
 		var rtn = RoadBlock.Create(canditates[idx].gameObject, rnd, waveInterval, waveAmp);
 		rtn.SetParent(transform);
 		blocks.Add(rtn);

@@ -69,8 +69,11 @@ public class RoadWithHard : Road {
 
 				FilterByNameList(list, usedNormal);
 
-				// If filtering leaves nothing, block is null and the next line throws.
+				// If filtering leaves nothing, block is null and the base loop below fills the rest.
 				var block = CreateBlock(list);
+				if(block == null) {
+					break;
+				}
 
 				if(block.useOnlyOnce) {
 					usedNormal.Add(block.name);
@@ -80,7 +83,7 @@ public class RoadWithHard : Road {
 			yield return null;
 		}
 
-		// After the loop actLen is already at least len, so the base loop adds nothing.
+		// After the loop actLen is at least len unless filtering ran out; then the base loop adds the rest.
 		yield return base.HookCreateRoad();
 	}
 }

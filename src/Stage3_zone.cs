@@ -240,6 +240,7 @@ public class Stage3_zone : ZoneInStage {
             return null;
         
         var go = EnemyManager.InstantiateEnemy(pfbEnemyGunnerLaser, pos);
+        listGunner.Add(go);
         EnemyGunnerLaser g = go.GetComponent<EnemyGunnerLaser>();
         g.velocity = velocity;
         return g;
@@ -273,7 +274,8 @@ public class Stage3_zone : ZoneInStage {
 
         for (int i = 0; i < num; i++) {
             var go = CreateGunnerLaser(pos, velocity);
-            go.stopWhenShoot = true;
+            if (go != null)
+                go.stopWhenShoot = true;
 
             if (list != null && go != null)
                 list.Add(go.gameObject);

@@ -40,7 +40,6 @@ namespace UnityEngine {
 			GameObject go = new GameObject(src.name, true);
 			go.layer = src.layer;
 			go.tag = src.tag;
-			if (!src.activeSelf) go.SetActive(false);
 			map[src] = go;
 			foreach (Component c in src.components) {
 				if (c.destroyed) continue;
@@ -49,6 +48,8 @@ namespace UnityEngine {
 				go.components.Add(n);
 				map[c] = n;
 			}
+			// After the components: the transform comes first.
+			if (!src.activeSelf) go.SetActive(false);
 			EngineLoop.Register(go);
 			foreach (Component c in go.components) EngineLoop.RegisterComponent(c);
 			foreach (Transform child in src.transform.children) {
