@@ -37,19 +37,64 @@ static class TestScene {
 		Check();
 	}
 
+	// Frames go through the start, which gives the input device's state to each.
 	public static void Step(int frames = 1) {
-		for (int i = 0; i < frames; i++) { EngineLoop.Step(); Check(); }
+		for (int i = 0; i < frames; i++) { Program.Frames(1); Check(); }
 	}
 
 	// Steps until done() holds; fails after max frames.
 	public static int StepUntil(Func<bool> done, int max = 600) {
 		for (int i = 1; i <= max; i++) {
-			EngineLoop.Step();
+			Program.Frames(1);
 			Check();
 			if (done()) return i;
 		}
 		throw new Xunit.Sdk.XunitException("not done after " + max + " frames");
 	}
+
+	#region The main scene, as the start builds it
+	// A start of the app: statics as a new process has them, saved data kept or, for a first run, none.
+	public static void LoadMain(bool firstRun) {
+		if (firstRun) {
+			File.Delete(PlayerPrefs.path);
+			PlayerPrefs.Reload();
+		}
+		foreach (string flag in new[] { "retry", "gotoTitle" })
+			typeof(MainFlow).GetField(flag, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		StageManager.dbgStageNo = 0;
+		Time.timeScale = 1f;
+		error = null;
+		SceneManager.RegisterScene(MainScene.name, MainScene.Build);
+		SceneManager.LoadScene(MainScene.name);
+		Check();
+	}
+
+	// Runs the start's commands, one a line.
+	public static void Do(string commands) {
+		foreach (string line in commands.Split('\n')) {
+			string l = line.Trim();
+			if (l != "") Program.Run(l.Split(' '));
+			Check();
+		}
+	}
+
+	// From the title: Start → (the tutorial, when it shows) → stage 1 zone 1.
+	public static bool ToStage() {
+		bool tutorial = false;
+		Do("frames 60\npress BtnStart");
+		StepUntil(() => UnityEngine.Object.FindObjectOfType<TutorialFlow>() != null || StageManager.instance.zoneNo == 1, 900);
+		if (UnityEngine.Object.FindObjectOfType<TutorialFlow>() != null) {
+			tutorial = true;
+			Do("touch 360 900");
+			for (int i = 0; i < 10; i++) Do("move 420 880\nframes 15\nmove 300 860\nframes 15");
+			Do("lift\nframes 60\ntouch 360 900");
+			for (int i = 0; i < 5; i++) Do("tap\nframes 20");
+			Do("lift");
+		}
+		StepUntil(() => StageManager.instance.zoneNo == 1, 900);
+		return tutorial;
+	}
+	#endregion
 
 	public static GameObject Prefab(string name, params Type[] components) {
 		GameObject go = EngineLoop.MakePrefab(new GameObject(name));
