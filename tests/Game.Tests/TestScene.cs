@@ -94,6 +94,30 @@ static class TestScene {
 		StepUntil(() => StageManager.instance.zoneNo == 1, 900);
 		return tutorial;
 	}
+
+	public static bool Pressable(string name) {
+		foreach (UnityEngine.UI.Button b in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())
+			if (b.gameObject.name == name && b.interactable && b.isActiveAndEnabled) return true;
+		return false;
+	}
+
+	// Plays until done(): the ship follows the lowest enemy and shoots; the upgrade screen between
+	// zones is answered (points on Shot, the first new skill, Exit).
+	public static int PlayUntil(Func<bool> done, int max) {
+		for (int f = 0; f < max; f += 12) {
+			if (done()) return f;
+			foreach (string b in new[] { "BtnUpgExit", "BtnOk", "Skill0", "BtnShot" })
+				if (Pressable(b)) { Do("press " + b); break; }
+			Transform target = null;
+			foreach (EnemyBody e in UnityEngine.Object.FindObjectsOfType<EnemyBody>())
+				if (target == null || e.transform.position.y < target.position.y) target = e.transform;
+			Player ship = GameManager.player;
+			if (ship == null) { Step(12); continue; }
+			float dx = target == null ? -ship.transform.position.x : target.position.x - ship.transform.position.x;
+			Do("touch 360 400\nmove " + (360 + Mathf.Clamp(dx, -2f, 2f) * 80f).ToString(System.Globalization.CultureInfo.InvariantCulture) + " 400\ntap\nframes 8\nlift");
+		}
+		throw new Xunit.Sdk.XunitException("not done after " + max + " frames");
+	}
 	#endregion
 
 	public static GameObject Prefab(string name, params Type[] components) {

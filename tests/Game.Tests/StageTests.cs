@@ -1,0 +1,70 @@
+using UnityEngine;
+using Xunit;
+
+// The stages: zones 1–4 in order, the boss beaten by the ship's shots, then the next stage; after
+// the last stage, the end roll. The ship is made invincible as the debug panel does.
+public class StageTests {
+	static void Begin(int stage) {
+		TestScene.LoadMain(false);
+		PlayerPrefs.SetInt("played_tutorial", 1);
+		StageManager.dbgStageNo = stage;
+		TestScene.ToStage();
+		GameManager.playerMuteki = true;
+		Assert.Equal(stage, StageManager.instance.stageNo);
+	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void StageRunsItsZonesAndBossThenTheNextBegins(int stage) {
+		Begin(stage);
+		int zones = 1;
+		bool boss = false;
+		float routeLine = -1f, progress = 0f;
+		Animator line = Object.FindObjectOfType<UIRouteLine>().GetComponentInChildren<Animator>();
+		TestScene.PlayUntil(() => {
+			if (StageManager.instance.zoneNo > zones) zones = StageManager.instance.zoneNo;
+			if (zones == 1 && StageManager.curProgress > 0.5f && routeLine < 0f) {
+				progress = StageManager.curProgress;
+				routeLine = line.GetCurrentAnimatorStateInfo(0).normalizedTime;
+			}
+			boss |= Object.FindObjectOfType<Boss>() != null || Object.FindObjectOfType<Stage3Boss>() != null;
+			return StageManager.instance.stageNo == stage + 1 && StageManager.instance.zoneNo == 1;
+		}, 20000);
+		Assert.Equal(4, zones);
+		Assert.True(boss);
+		Assert.InRange(routeLine, progress - 0.05f, progress + 0.05f);	// the route line follows the road
+	}
+
+	[Fact]
+	public void LastStageEndsInTheEndRollAndItsExitButton() {
+		Begin(4);
+		TestScene.PlayUntil(() => Object.FindObjectOfType<EndrollFlow>() != null, 20000);
+		Assert.True(StageManager.allStageCleared);
+		TestScene.StepUntil(() => GameObject.Find("Endroll/Page0") != null, 600);
+		TestScene.Do("touch 360 640\nlift\nframes 30");
+		Assert.True(TestScene.Pressable("Button"));
+	}
+
+	[Fact]
+	public void SpawnRangeIsTheGapBetweenTheWallsNarrowedOnBothSides() {
+		TestScene.Load(() => {
+			new GameObject("ObjectGenerator", typeof(ObjectGenerator));
+			foreach (float x in new[] { -5f, 5f }) {
+				GameObject wall = new GameObject("Wall", typeof(BoxCollider2D));
+				wall.layer = LayerMask.NameToLayer("Wall");
+				wall.transform.position = new Vector3(x, 0f, 0f);
+			}
+		});
+		float min = 0f, max = 0f;
+		for (int i = 0; i < 300; i++) {
+			float x = ObjectGenerator.objPos.x;
+			min = Mathf.Min(min, x);
+			max = Mathf.Max(max, x);
+		}
+		// The gap -4.5..4.5 narrowed by 30% of its width from each side.
+		Assert.InRange(min, -1.81f, -1.5f);
+		Assert.InRange(max, 1.5f, 1.81f);
+	}
+}
