@@ -9,11 +9,15 @@ using UnityEngine.EventSystems;
 public static class MainScene {
 	public const string name = "Main";
 
-	public static void Build() {
+	// The project's layers and sorting layers.
+	public static void Layers() {
 		string[] layers = { "Player", "Wall", "Exp", "Enemy", "EnemyShot" };
 		for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
 		SortingLayer.SetLayerNames("Default", "BG_front", "Wall", "WallLine", "EnemyBack", "EnemyBullet2", "Missile", "Player");
+	}
 
+	public static void Build() {
+		Layers();
 		GameObject cam = SceneKit.Obj("Main Camera", null, typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);

@@ -16,10 +16,13 @@ public static class Program {
 	static Touch? moveFinger, shotFinger;
 
 	public static int Main(string[] args) {
-		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+		// --scene NAME starts in that scene (a test scene) instead of the main scene.
+		int a = args.Length > 1 && args[0] == "--scene" ? 2 : 0;
+		TextReader input = args.Length > a ? File.OpenText(args[a]) : Console.In;
 		ScreenText.Begin(Console.Out);
 		SceneManager.RegisterScene(MainScene.name, MainScene.Build);
-		SceneManager.LoadScene(MainScene.name);
+		TestScenes.Register();
+		SceneManager.LoadScene(a > 0 ? args[1] : MainScene.name);
 		string line;
 		while ((line = input.ReadLine()) != null) {
 			line = line.Trim();

@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The renderer's stand-in: writes what a player would see, as text. Each line begins with the frame.
 /// Screen changes (a UI root shown or hidden, an Animator state played on the UI), each text that a
-/// Text shows, a scene load, and once a second a status line.
+/// Text shows, a scene load, and once a second a status line (in a test scene, the line of its
+/// result, when it changes).
 /// </summary>
 public static class ScreenText {
 	static TextWriter output;
@@ -19,6 +20,7 @@ public static class ScreenText {
 		SceneManager.sceneLoaded += (scene, mode) => {
 			shown.Clear();
 			texts.Clear();
+			lastTest = null;
 			Write("scene " + scene.name + " loaded");
 		};
 		Animator.statePlayed += (animator, state) => {
@@ -48,8 +50,15 @@ public static class ScreenText {
 			texts[id] = text.text;
 			if (!string.IsNullOrEmpty(text.text)) Write("text " + PathOf(text.transform) + ": " + text.text.Replace("\n", " / "));
 		}
-		if (Time.frameCount % 60 == 0) Write(Status());
+		if (TestScenes.status.TryGetValue(SceneManager.GetActiveScene().name, out System.Func<string> test)) {
+			// A test scene: its result's line, every 10 frames when it changed.
+			if (Time.frameCount % 10 == 0) {
+				string line = "status " + test();
+				if (line != lastTest) Write(lastTest = line);
+			}
+		} else if (Time.frameCount % 60 == 0) Write(Status());
 	}
+	static string lastTest;
 
 	static void Show(Transform t) {
 		int id = t.GetInstanceID();
@@ -59,15 +68,21 @@ public static class ScreenText {
 		shown[id] = now;
 	}
 
-	// Stage and zone, the player's position, HP, level, EXP and combo, the enemies alive.
+	// Stage and zone, the player's position, HP, level, skill points, EXP and combo, the enemies alive.
 	public static string Status() {
 		string s = "status stage " + StageManager.instance.stageNo + "-" + StageManager.instance.zoneNo;
 		if (GameManager.player != null && GameManager.player.gameObject.activeInHierarchy) {
 			PlayerMissileHolder h = GameManager.missileHolder;
 			Vector3 p = GameManager.player.transform.position;
-			s += string.Format(System.Globalization.CultureInfo.InvariantCulture, " | ship ({0:0.00}, {1:0.00}) HP {2}/{3} Lv {4} EXP {5}/{6} combo {7}",
-				p.x, p.y, h.curHp, h.maxHp, h.curLv, SceneKit.Get(h, "curExp"), h.maxExp, h.curCombo);
+			s += string.Format(System.Globalization.CultureInfo.InvariantCulture, " | ship ({0:0.00}, {1:0.00}) HP {2}/{3} Lv {4}{8} EXP {5}/{6} combo {7}",
+				p.x, p.y, h.curHp, h.maxHp, h.curLv, SceneKit.Get(h, "curExp"), h.maxExp, h.curCombo, SkillPoints());
 		} else s += " | no ship";
 		return s + " | enemies " + EnemyManager.enemyNum;
+	}
+
+	// The skill points that the HUD shows.
+	static string SkillPoints() {
+		UIPlayerLv lv = Object.FindObjectOfType<UIPlayerLv>(true);
+		return lv == null ? "" : " SP " + ((NumController)SceneKit.Get(lv, "numSkillPt")).num;
 	}
 }

@@ -125,7 +125,7 @@ public class StageSceneBosses {
 	}
 
 	// The gigantic laser: a warning, then a beam straight down from the boss.
-	static GameObject GiganticLaser() {
+	internal static GameObject GiganticLaser() {
 		GameObject go = SceneKit.Prefab("GiganticLaser", typeof(AsteroidLaser));
 		GameObject predict = SceneKit.Obj("Predict", go);
 		SceneKit.Anim(predict, SceneKit.Controller("GiganticPredict", "Predict:1"));
@@ -141,7 +141,7 @@ public class StageSceneBosses {
 	}
 
 	// The zodiac web: relays drop, stop, beams link them, then they fall off the screen.
-	static GameObject ZodiacGen() {
+	internal static GameObject ZodiacGen() {
 		GameObject laser = SceneKit.Prefab("ZodiacLaser", typeof(ZodiacLaser));
 		SceneKit.Set(laser.GetComponent<ZodiacLaser>(), "spd", 15f, "mats", new[] { SceneKit.Material("ZodiacLaser") });
 		// A beam along +x, one unit long before the laser stretches it.

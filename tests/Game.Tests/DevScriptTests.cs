@@ -1,0 +1,127 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The developer's test and dev scripts, each in its test scene as the start builds it (PlayerDamage and
+// SkillTreeFlow in the main scene), started by their keys.
+public class DevScriptTests {
+	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
+
+	[Fact]
+	public void SpaceBuildsTheRoadAgain() {
+		TestScene.Load(TestScenes.CreateBlock);
+		TestScene.Do("key Space\nframes 10");
+		Road road = Find<Road>();
+		var blocks = (System.Collections.Generic.List<RoadBlock>)TestScene.Get(road, "blocks");
+		RoadBlock first = blocks[0];
+		Assert.True(blocks.Count > 2);
+		TestScene.Do("key Space\nframes 10");
+		Assert.True(first == null);
+		Assert.True(blocks.Count > 2 && blocks[0] != null);
+	}
+
+	[Fact]
+	public void SpaceBuildsAnAsteroidWallAgain() {
+		TestScene.Load(TestScenes.CreateAsteroid);
+		TestScene.Do("key Space\nframes 30");
+		AsteroidWall wall = Find<AsteroidWall>();
+		Assert.True(Count<Asteroid>() > 5);
+		TestScene.Do("key Space\nframes 30");
+		Assert.True(wall == null);
+		Assert.True(Find<AsteroidWall>().GetComponentsInChildren<Asteroid>().Length > 5);
+	}
+
+	[Fact]
+	public void SpaceFiresTheLaser() {
+		TestScene.Load(TestScenes.Laser);
+		TestScene.Do("key Space");
+		AsteroidLaser laser = Find<AsteroidLaser>();
+		Assert.Equal(1, Count<ParticleSystem>());
+		TestScene.StepUntil(() => ((GameObject)TestScene.Get(laser, "laser")).activeSelf, 120);
+	}
+
+	[Fact]
+	public void AStartsTheZodiacWeb() {
+		TestScene.Load(TestScenes.Zodiac);
+		TestScene.Do("key A");
+		TestScene.StepUntil(() => Count<ZodiacLaser>() > 1, 300);
+	}
+
+	[Fact]
+	public void ReturnDropsAMeteor() {
+		TestScene.Load(TestScenes.Meteor);
+		TestScene.Do("key Return");
+		EnemyMeteor meteor = Find<EnemyMeteor>();
+		Assert.True(Mathf.Abs(meteor.transform.position.x) <= 2f && meteor.transform.position.y > 6f);
+		TestScene.StepUntil(() => meteor == null, 300);
+	}
+
+	[Fact]
+	public void TheBoxIsCarriedOnInTheWall() {
+		TestScene.Load(TestScenes.Collision);
+		Transform box = Find<CollisionTest>().transform;
+		TestScene.StepUntil(() => box.position.y < -1.5f, 200);
+		float y = box.position.y;
+		TestScene.Step(6);
+		Assert.True(y - box.position.y > 0.5f);	// 6/s in the wall against 2/s outside
+	}
+
+	[Fact]
+	public void ALinksRelaysWithChainingLasers() {
+		TestScene.Load(TestScenes.Linked);
+		Random.InitState(1);	// a layout where the first relay has neighbours in reach
+		TestScene.Do("key A");
+		Assert.Equal(16, Count<LinkedLaserRelay>());
+		int first = Count<LinkedLaser>();
+		TestScene.StepUntil(() => Count<LinkedLaser>() > first, 120);
+	}
+
+	[Fact]
+	public void AShakesTheCamera() {
+		TestScene.Load(TestScenes.Shake);
+		TestScene.Do("key A\nframes 10");
+		Assert.NotEqual(0f, Camera.main.transform.position.x);
+		TestScene.StepUntil(() => Camera.main.transform.position.x == 0f, 70);
+	}
+
+	[Fact]
+	public void EscapeStopsTimeAndSSavesScreenshots() {
+		string dir = Directory.CreateTempSubdirectory().FullName, cwd = Directory.GetCurrentDirectory();
+		try {
+			Directory.SetCurrentDirectory(dir);
+			TestScene.Load(TestScenes.ScreenShot);
+			TestScene.Do("key Escape");
+			Assert.Equal(0f, Time.timeScale);
+			TestScene.Do("key S 3\nkey Escape");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(3, Directory.GetFiles(dir, "mm_ss_*.png").Length);
+		} finally {
+			Directory.SetCurrentDirectory(cwd);
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void ReturnHitsTheShipAsAWall() {
+		TestScene.LoadMain(false);
+		TestScene.ToStage();
+		PlayerMissileHolder ship = GameManager.missileHolder;
+		int hp = ship.curHp;
+		PlayerDamage.DamageSource? source = null;
+		GameManager.player.GetComponent<PlayerDamage>().eventOnDamage += s => source = s;
+		TestScene.Do("key Return\nframes 30");
+		Assert.Equal(PlayerDamage.DamageSource.Wall, source);
+		Assert.Equal(hp - 1, ship.curHp);
+	}
+
+	[Fact]
+	public void UShowsASkillPointOnTheHud() {
+		TestScene.LoadMain(false);
+		TestScene.ToStage();
+		NumController hud = (NumController)TestScene.Get(Find<UIPlayerLv>(), "numSkillPt");
+		int sp = hud.num;
+		TestScene.Do("key U\nframes 2");
+		Assert.Equal(sp + 1, hud.num);
+	}
+}
