@@ -130,9 +130,12 @@ public static class PlayerScene {
 		for (int i = 0; i < hearts.Length; i++) hearts[i] = SceneKit.Anim(SceneKit.Ui("Heart" + i, life), heart);
 		hearts[3].gameObject.SetActive(false);
 		GameObject plate = SceneKit.Ui("Plate", life, typeof(Image));
+		// The recharge bar is a gauge, not a control.
+		Slider recharge = SceneKit.Ui("ShieldRecharge", life, typeof(Slider)).GetComponent<Slider>();
+		recharge.interactable = false;
 		SceneKit.Set(life.GetComponent<PlayerLife>(), "anmLife", hearts,
 			"animPanel", SceneKit.Anim(plate, SceneKit.Controller("Plate", "Life_plate_3", "Life_plate_4")), "imgPanel", plate.GetComponent<Image>(),
-			"sprPanel", SceneKit.Sprites("life_plate", 2), "shieldRecharge", SceneKit.Ui("ShieldRecharge", life, typeof(Slider)).GetComponent<Slider>(),
+			"sprPanel", SceneKit.Sprites("life_plate", 2), "shieldRecharge", recharge,
 			"dangerFrame", SceneKit.Ui("DangerFrame", life), "pfbUiDamage", SceneKit.UiPrefab("UiDamage"));
 	}
 }

@@ -51,6 +51,7 @@ public static class Program {
 				Frames(1);
 				break;
 			case "press": Press(string.Join(" ", cmd, 1, cmd.Length - 1)); Frames(1); break;
+			case "slide": Slide(cmd[1], float.Parse(cmd[2], CultureInfo.InvariantCulture)); Frames(1); break;
 			case "key":
 				// A key down for one frame, or held for N frames.
 				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), cmd[1], true);
@@ -88,9 +89,10 @@ public static class Program {
 		return new Touch(t.Value.fingerId, t.Value.position, TouchPhase.Stationary);
 	}
 
-	// Presses a button, named by its object's name or path, that is active and interactable.
+	// Presses a button or a toggle, named by its object's name or path, that is active and interactable.
 	static void Press(string name) {
-		foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>()) {
+		foreach (Selectable b in UnityEngine.Object.FindObjectsOfType<Selectable>()) {
+			if (!(b is Button || b is Toggle)) continue;
 			if (b.gameObject.name != name && !ScreenText.PathOf(b.transform).EndsWith("/" + name)) continue;
 			if (!b.interactable || !b.isActiveAndEnabled) continue;
 			ScreenText.Write("press " + ScreenText.PathOf(b.transform));
@@ -104,5 +106,16 @@ public static class Program {
 			return;
 		}
 		ScreenText.Write("no active button " + name);
+	}
+
+	// Drags a slider, named by its object's name, that is active and interactable, to a value.
+	static void Slide(string name, float value) {
+		foreach (Slider s in UnityEngine.Object.FindObjectsOfType<Slider>()) {
+			if (s.gameObject.name != name || !s.interactable || !s.isActiveAndEnabled) continue;
+			s.value = value;
+			ScreenText.Write("slide " + ScreenText.PathOf(s.transform) + " to " + s.value.ToString(CultureInfo.InvariantCulture));
+			return;
+		}
+		ScreenText.Write("no active slider " + name);
 	}
 }

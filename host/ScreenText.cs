@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The renderer's stand-in: writes what a player would see, as text. Each line begins with the frame.
 /// Screen changes (a UI root shown or hidden, an Animator state played on the UI), each text that a
-/// Text shows, a scene load, and once a second a status line (in a test scene, the line of its
-/// result, when it changes).
+/// Text shows, each value of a slider or toggle that the player sets, a scene load, and once a second
+/// a status line (in a test scene, the line of its result, when it changes).
 /// </summary>
 public static class ScreenText {
 	static TextWriter output;
@@ -49,6 +49,14 @@ public static class ScreenText {
 			if (texts.TryGetValue(id, out string last) && last == text.text) continue;
 			texts[id] = text.text;
 			if (!string.IsNullOrEmpty(text.text)) Write("text " + PathOf(text.transform) + ": " + text.text.Replace("\n", " / "));
+		}
+		// The sliders and toggles that the player sets: their value, as the knob or the check shows it.
+		foreach (Selectable s in Object.FindObjectsOfType<Selectable>()) {
+			string v = !s.interactable ? null : s is Slider sl ? sl.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : s is Toggle tg ? (tg.isOn ? "on" : "off") : null;
+			int id = s.GetInstanceID();
+			if (v == null || texts.TryGetValue(id, out string last) && last == v) continue;
+			texts[id] = v;
+			Write("value " + PathOf(s.transform) + ": " + v);
 		}
 		if (TestScenes.status.TryGetValue(SceneManager.GetActiveScene().name, out System.Func<string> test)) {
 			// A test scene: its result's line, every 10 frames when it changed.

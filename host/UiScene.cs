@@ -49,17 +49,18 @@ public static class UiScene {
 		Set(Ui("UIBossLife", hud).AddComponent<UIBossLife>(), "sliderBossLife", bossLife.GetComponent<Slider>());
 		Set(Obj("GameManager", null).AddComponent<GameManager>(), "uiComboBonus", bonus);
 
-		// The controls overlay with the pause button, pressed down through its EventTrigger.
+		// The controls overlay with the pause button, pressed down through its EventTrigger; the pause menu.
 		GameObject ctrl = Ui("GameUICtrl", canvas);
 		ctrl.SetActive(false);
-		Set(Obj("PauseFlow", null).AddComponent<PauseFlow>(), "btnPause", Ui("BtnPause", ctrl, typeof(Button), typeof(EventTrigger)).GetComponent<Button>());
+		UiScenePause.Build(Set(Obj("PauseFlow", null).AddComponent<PauseFlow>(), "btnPause", Ui("BtnPause", ctrl, typeof(Button), typeof(EventTrigger)).GetComponent<Button>()));
 
 		// The upper HUD (found by name by the end roll) with the upgrade screen.
 		GameObject gameUpper = Ui("GameUIUpper", upper);
 		UiSceneUpgrade.Build(gameUpper);
 		Set(flow, "uiTitle", title, "btnStart", Ui("BtnStart", title, typeof(Button)).GetComponent<Button>(),
 			"btnHowtoplay", Ui("BtnHowtoplay", title, typeof(Button)).GetComponent<Button>(),
-			"pfbTutorial", UiSceneTutorial.Build(), "uiGame", hud, "uiGameUpper", gameUpper, "uiGameCtri", ctrl);
+			"pfbTutorial", UiSceneTutorial.Build(), "uiGame", hud, "uiGameUpper", gameUpper, "uiGameCtri", ctrl,
+			"pfbOptionFlow", UiSceneOption.Build<OptionFlow>("OptionFlow"), "pfbGameOverFlow", UiSceneGameOver.Build());
 
 		// Fades: the back one under the common UI, the front one over everything.
 		Fader("UIFadeBack", common, typeof(UIFadeBack));

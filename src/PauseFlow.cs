@@ -218,8 +218,10 @@ public class PauseFlow : GdSingleton<PauseFlow>
 
         // 閉じるボタンが押されたら
         bool ended = false;
-        // Listeners are added each time the dialog opens and never removed, so opening it more
-        // than once in one pause stacks them on the same buttons.
+        // Listeners of an earlier opening are dropped first, so that Yes runs only this dialog's
+        // action.
+        btnConfirmNo.onClick.RemoveAllListeners();
+        btnConfirmYes.onClick.RemoveAllListeners();
         btnConfirmNo.onClick.AddListener(()=>{
             SoundPlayer.Play(seBtn);
             ended = true;

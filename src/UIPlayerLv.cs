@@ -119,7 +119,8 @@ public class UIPlayerLv : GdMonoBehaviour {
 		this.anmCombo.gameObject.SetActive(true);
 
 		// 再生
-		if( this.anmCombo.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash(this.anmNamePlayCombo) ) {
+		// fullPathHash is the hash of the state's path: layer and name.
+		if( this.anmCombo.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer." + this.anmNamePlayCombo) ) {
 			this.anmCombo.Play(this.anmNamePlayCombo);
 		}
 
