@@ -38,13 +38,15 @@ public class StageTests {
 	}
 
 	[Fact]
-	public void LastStageEndsInTheEndRollAndItsExitButton() {
+	public void LastStageEndsInTheEndRollThenGameOver() {
 		Begin(4);
 		TestScene.PlayUntil(() => Object.FindObjectOfType<EndrollFlow>() != null, 20000);
 		Assert.True(StageManager.allStageCleared);
 		TestScene.StepUntil(() => GameObject.Find("Endroll/Page0") != null, 600);
 		TestScene.Do("touch 360 640\nlift\nframes 30");
-		Assert.True(TestScene.Pressable("Button"));
+		Assert.True(TestScene.Pressable("Button"));	// a tap shows the exit button
+		TestScene.Do("press Button");
+		TestScene.StepUntil(() => Object.FindObjectOfType<GameOverFlow>() != null, 300);
 	}
 
 	[Fact]
