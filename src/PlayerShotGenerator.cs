@@ -66,7 +66,7 @@ public class PlayerShotGenerator : GdMonoBehaviour {
 			// < 30 <= 30 pushes.
 			int next = spShotCombo[spShotCombo.Length-1];
 			int d = next - spShotCombo[spShotCombo.Length-2];
-			while( next < curCombo ) {
+			while( next + d <= curCombo ) {
 				next += d;
 			}
 
