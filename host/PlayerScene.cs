@@ -123,6 +123,13 @@ public static class PlayerScene {
 	}
 
 	// The lives on the game HUD: hearts, their plate and the shield's recharge bar.
+	// The damage popup: its animation plays once, then the plate removes it.
+	static GameObject UiDamage() {
+		GameObject go = SceneKit.UiPrefab("UiDamage", typeof(UIPlayerLevelUpPlate));
+		SceneKit.Anim(go, SceneKit.Controller("UiDamage", "UiDamage:0.5"));
+		return go;
+	}
+
 	static void Life(GameObject hud) {
 		GameObject life = SceneKit.Ui("PlayerLife", hud, typeof(PlayerLife));
 		RuntimeAnimatorController heart = SceneKit.Controller("Heart", "Life_heart_on", "Life_heart_off", "Life_heart_last*");
@@ -136,6 +143,6 @@ public static class PlayerScene {
 		SceneKit.Set(life.GetComponent<PlayerLife>(), "anmLife", hearts,
 			"animPanel", SceneKit.Anim(plate, SceneKit.Controller("Plate", "Life_plate_3", "Life_plate_4")), "imgPanel", plate.GetComponent<Image>(),
 			"sprPanel", SceneKit.Sprites("life_plate", 2), "shieldRecharge", recharge,
-			"dangerFrame", SceneKit.Ui("DangerFrame", life), "pfbUiDamage", SceneKit.UiPrefab("UiDamage"));
+			"dangerFrame", SceneKit.Ui("DangerFrame", life), "pfbUiDamage", UiDamage());
 	}
 }

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class ScreenText {
 	static TextWriter output;
-	static readonly Dictionary<int, bool> shown = new Dictionary<int, bool>();
+	static readonly Dictionary<Transform, bool> shown = new Dictionary<Transform, bool>();
 	static readonly Dictionary<int, string> texts = new Dictionary<int, string>();
 
 	public static void Begin(TextWriter writer) {
@@ -44,6 +44,12 @@ public static class ScreenText {
 			Show(canvas.transform);
 			foreach (Transform child in canvas.transform) Show(child);
 		}
+		// A UI root destroyed while shown is hidden.
+		foreach (Transform gone in new List<Transform>(shown.Keys)) {
+			if (gone != null) continue;
+			if (shown[gone]) Write("hide " + gone.gameObject.name);
+			shown.Remove(gone);
+		}
 		foreach (Text text in Object.FindObjectsOfType<Text>()) {
 			int id = text.GetInstanceID();
 			if (texts.TryGetValue(id, out string last) && last == text.text) continue;
@@ -69,11 +75,10 @@ public static class ScreenText {
 	static string lastTest;
 
 	static void Show(Transform t) {
-		int id = t.GetInstanceID();
 		bool now = t.gameObject.activeInHierarchy;
-		if (shown.TryGetValue(id, out bool was) && was == now) return;
+		if (shown.TryGetValue(t, out bool was) && was == now) return;
 		if (was || now) Write((now ? "show " : "hide ") + PathOf(t));
-		shown[id] = now;
+		shown[t] = now;
 	}
 
 	// Stage and zone, the player's position, HP, level, skill points, EXP and combo, the enemies alive.
