@@ -42,8 +42,6 @@ namespace UnityEngine {
 			inFrame = false;
 		}
 
-		public static void Steps(int frames) { for (int i = 0; i < frames; i++) Step(); }
-
 		static void RunStarts() {
 			while (toStart.Count > 0) {
 				Component[] list = toStart.ToArray();
@@ -102,10 +100,6 @@ namespace UnityEngine {
 				if (found != null) break;
 			}
 			return table[message] = found;
-		}
-
-		public static void SendToAll(string message, params object[] args) {
-			foreach (Component c in components.ToArray()) if (!c.destroyed && c.isRunning) Send(c, message, args);
 		}
 		#endregion
 
@@ -237,8 +231,6 @@ namespace UnityEngine {
 			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.isAsset) return true;
 			return false;
 		}
-
-		internal static void RootChanged(GameObject go, bool isRoot) { }
 
 		// Makes an object a prefab: a template outside the scene that Instantiate copies, never awake itself.
 		public static GameObject MakePrefab(GameObject go) {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public static class Input {
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3];
 		static Touch[] touchList = new Touch[0];
 
 		public static Vector3 mousePosition { get; set; }
@@ -14,27 +14,23 @@ namespace UnityEngine {
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
 		#region Set by the start
 		public static void SetTouches(params Touch[] list) { touchList = list ?? new Touch[0]; }
 		public static void SetKey(KeyCode key, bool pressed) {
 			if (pressed && held.Add(key)) down.Add(key);
-			if (!pressed && held.Remove(key)) up.Add(key);
+			if (!pressed) held.Remove(key);
 		}
 		public static void SetMouseButton(int button, bool pressed) {
 			if (pressed && !mouseHeld[button]) mouseDown[button] = true;
-			if (!pressed && mouseHeld[button]) mouseUp[button] = true;
 			mouseHeld[button] = pressed;
 		}
-		// Called by the frame loop after each frame: a press or release lasts one frame.
+		// Called by the frame loop after each frame: a press lasts one frame.
 		internal static void EndFrame() {
 			down.Clear();
-			up.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			for (int i = 0; i < 3; i++) mouseDown[i] = false;
 		}
 		#endregion
 	}

@@ -17,11 +17,6 @@ namespace UnityEngine {
 			co.Step();
 			return co;
 		}
-		public Coroutine StartCoroutine(string methodName) {
-			System.Reflection.MethodInfo m = GetType().GetMethod(methodName,
-				System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 		public void StopCoroutine(IEnumerator routine) {
 			foreach (Coroutine co in coroutines.ToArray()) if (co.root == routine) co.Stop();
@@ -29,16 +24,5 @@ namespace UnityEngine {
 		public void StopAllCoroutines() {
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 		}
-
-		public void Invoke(string methodName, float time) {
-			StartCoroutine(InvokeLater(methodName, time));
-		}
-		IEnumerator InvokeLater(string methodName, float time) {
-			yield return new WaitForSeconds(time);
-			GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-				| System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

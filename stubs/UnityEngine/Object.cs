@@ -35,18 +35,11 @@ namespace UnityEngine {
 		public static T Instantiate<T>(T original) where T : Object {
 			return (T)Cloner.Clone(original, null, false);
 		}
-		public static T Instantiate<T>(T original, Transform parent) where T : Object {
-			return Instantiate(original, parent, false);
-		}
 		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
 			return (T)Cloner.Clone(original, parent, instantiateInWorldSpace);
 		}
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-			return Instantiate(original, position, rotation, null);
-		}
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-			T copy = (T)Cloner.Clone(original, parent, false, true, position, rotation);
-			return copy;
+			return (T)Cloner.Clone(original, null, false, true, position, rotation);
 		}
 		#endregion
 
@@ -55,10 +48,6 @@ namespace UnityEngine {
 		public static void Destroy(Object obj, float t) {
 			if (IsNull(obj)) return;
 			EngineLoop.QueueDestroy(obj, t);
-		}
-		public static void DestroyImmediate(Object obj) {
-			if (IsNull(obj)) return;
-			EngineLoop.DestroyNow(obj);
 		}
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -17,12 +17,8 @@ namespace UnityEngine {
 			set { SetParent(value, true); }
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-		public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(0, this); } }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
@@ -31,10 +27,8 @@ namespace UnityEngine {
 			Quaternion rot = rotation;
 			bool was = gameObject.activeInHierarchy;
 			if (parentT != null) parentT.children.Remove(this);
-			else EngineLoop.RootChanged(gameObject, false);
 			parentT = p;
 			if (p != null) p.children.Add(this);
-			else EngineLoop.RootChanged(gameObject, true);
 			if (worldPositionStays) {
 				rotation = rot;
 				position = pos;
@@ -63,10 +57,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles {
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
 
 		public Vector3 position {
 			get { return parentT == null ? localPos : parentT.TransformPoint(localPos); }
@@ -96,7 +86,6 @@ namespace UnityEngine {
 			l = Quaternion.Inverse(localRot) * (l - localPos);
 			return new Vector3(Div(l.x, localScl.x), Div(l.y, localScl.y), Div(l.z, localScl.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space relativeTo) {
