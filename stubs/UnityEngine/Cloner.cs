@@ -25,11 +25,12 @@ namespace UnityEngine {
 			}
 			Transform t = copy.transform;
 			if (parent != null) {
+				t.parentT = parent;
+				parent.children.Add(t);
 				if (worldSpace) {
-					t.parentT = parent; parent.children.Add(t);
 					t.position = src.transform.position;
 					t.rotation = src.transform.rotation;
-				} else { t.parentT = parent; parent.children.Add(t); }
+				}
 			}
 			if (place) { t.position = position; t.rotation = rotation; }
 			EngineLoop.TreeCreated(copy);
