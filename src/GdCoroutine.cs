@@ -29,9 +29,10 @@ public class GdCoroutine {
 
 
 
-	// Replaces what runs; the first step comes with the next Update.
+	// Replaces what runs, paused or not; the first step comes with the next Update.
 	public void Start( IEnumerator e ) {
 		Stop();
+		paused = false;
 		if ( e != null ) {
 			stack.Push( e );
 		}

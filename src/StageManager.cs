@@ -109,6 +109,8 @@ public class StageManager : GdSingleton<StageManager> {
 			}
 		}
 
+		// The boss stopped the combo; the next stage starts with it running, as after the final boss.
+		GameManager.ResetPlayerCombo();
 		UIStageNoMgr.ClearStage(stageNo, zoneNo);
 		_allStageCleared = stageNo >= lastStageNo;
 
