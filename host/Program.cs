@@ -29,8 +29,14 @@ public static class Program {
 			if (line == "" || line.StartsWith("#")) continue;
 			if (!Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))) break;
 		}
-		PlayerPrefs.Save();
+		Quit();
 		return 0;
+	}
+
+	// As the app quits: the scene's objects are destroyed (their OnDestroy saves too), then the saved data is written.
+	public static void Quit() {
+		EngineLoop.Quit();
+		PlayerPrefs.Save();
 	}
 
 	// Carries out one command; false to quit.

@@ -6,9 +6,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The renderer's stand-in: writes what a player would see, as text. Each line begins with the frame.
-/// Screen changes (a UI root shown or hidden, an Animator state played on the UI), each text that a
-/// Text shows, each value of a slider or toggle that the player sets, a scene load, and once a second
-/// a status line (in a test scene, the line of its result, when it changes).
+/// Screen changes (a UI root, or an object that an Animator state turns on or off, shown or hidden; an
+/// Animator state played on the UI), each text that a Text shows, each value of a slider or toggle
+/// that the player sets, a scene load, and once a second a status line (in a test scene, the line of its result, when it changes).
 /// </summary>
 public static class ScreenText {
 	static TextWriter output;
@@ -26,6 +26,7 @@ public static class ScreenText {
 		Animator.statePlayed += (animator, state) => {
 			if (animator.GetComponentInParent<Canvas>() != null) Write("anim " + PathOf(animator.transform) + ": " + state);
 		};
+		Animator.activeSet += go => Show(go.transform);
 	}
 
 	public static void Write(string line) {

@@ -11,7 +11,9 @@ public static class UiScenePause {
 		// The first Animator is the dialog's (its default state the menu's entry); it runs in unscaled
 		// time, as the pause stops game time.
 		GameObject menu = UiPrefab("UIPause", typeof(Canvas)), root = Ui("PauseAnimRoot", menu);
-		Anim(root, Controller("Pause", "Pause_In:0.3", "Confirm_In:0.3", "Confirm_Out:0.3")).updateMode = AnimatorUpdateMode.UnscaledTime;
+		// The confirm dialog is away in the menu's entry, until Confirm_In shows it and Confirm_Out takes it away.
+		Anim(root, Controller("Pause", "Pause_In:0.3", "Confirm_In:0.3", "Confirm_Out:0.3").AddActive("Pause_In", "Confirm", false)
+			.AddActive("Confirm_In", "Confirm", true).AddActive("Confirm_Out", "Confirm", false)).updateMode = AnimatorUpdateMode.UnscaledTime;
 		Ui("Btn_continue", root, typeof(Button));
 		Ui("BtnSettings", root, typeof(Button));
 		GameObject btn = Ui("Btn", root), confirm = Ui("Confirm", root);

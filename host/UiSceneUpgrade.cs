@@ -16,10 +16,12 @@ public static class UiSceneUpgrade {
 		Resources.Register("Textures/UI/UI_Skill", System.Array.ConvertAll(skillSprites, n => (Object)Sprite(n)));
 
 		// UIPlayerUpgrade: its parts are hidden until it opens; SP_reduce is shorter than the 0.5 s before UPG_Switch_Out.
+		// The exit's button comes with Exit_In and goes with the screen.
 		GameObject upg = Ui("UIPlayerUpgrade", parent);
-		GameObject upgBase = Ui("UpgBase", upg), root = Ui("UpgRoot", upg), exit = Ui("UpgExit", upg);
+		GameObject upgBase = Ui("UpgBase", upg), root = Ui("UpgRoot", upg), exit = Ui("UpgExit", root);
 		foreach (GameObject go in new[] { upgBase, root, exit }) go.SetActive(false);
-		Anim(root, Controller("Upgrade", "UPG_In:0.5", "UPG_Out:0.5", "Exit_In:0.3", "SP_reduce:0.3", "SP_full:0.3", "UPG_Switch_Out:0.3", "UPG_Switch_In:0.3"));
+		Anim(root, Controller("Upgrade", "UPG_In:0.5", "UPG_Out:0.5", "Exit_In:0.3", "SP_reduce:0.3", "SP_full:0.3", "UPG_Switch_Out:0.3", "UPG_Switch_In:0.3")
+			.AddActive("UPG_In", "UpgExit/BtnUpgExit", false).AddActive("Exit_In", "UpgExit/BtnUpgExit", true).AddActive("UPG_Out", "UpgExit/BtnUpgExit", false));
 		GameObject getNormal = UiPrefab("GaugeGetNormal");
 		Anim(getNormal, Controller("GaugeGetNormal", "UPG_GetNormal:0.3"));
 		GameObject getSkill = UiPrefab("GaugeGetSkill");

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animator: plays the states of its RuntimeAnimatorController, one per layer.
 // Once a frame, after the scripts' Update as in the engine, it carries out the Play calls made since, advances
 // the states' time, sends their animation events and takes the transitions. Transitions are instant.
+// Entering a state turns on or off the objects that its clip's active curves name.
 // A state that the controller doesn't know lasts unknownStateLength and doesn't loop.
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,8 @@ namespace UnityEngine {
 
 		// Raised when an Animator enters a state (the start shows it).
 		public static event Action<Animator, string> statePlayed;
+		// Raised when a state turns an object on or off (the start shows it).
+		public static event Action<GameObject> activeSet;
 
 		RuntimeAnimatorController controller;
 		[NonSerialized] AnimatorStateInfo[] layers = new AnimatorStateInfo[1];
@@ -124,6 +127,14 @@ namespace UnityEngine {
 			};
 			s.time = normalizedTime * s.length;
 			layers[layer] = s;
+			if (controller != null) {
+				foreach (var a in controller.actives.ToArray()) {
+					Transform t = a.state == state ? transform.Find(a.path) : null;
+					if (t == null) continue;
+					t.gameObject.SetActive(a.active);
+					activeSet?.Invoke(t.gameObject);
+				}
+			}
 			// A new state, or the same one started over; a mere seek within the state is not reported.
 			if (!same || normalizedTime == 0f && cur.time > 0f) statePlayed?.Invoke(this, state);
 		}

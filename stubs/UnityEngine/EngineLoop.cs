@@ -240,15 +240,18 @@ namespace UnityEngine {
 			return go;
 		}
 
-		// Destroys every scene object that is not kept on load (a scene change).
-		internal static void ClearScene() {
+		// Destroys every scene object that is not kept on load (a scene change), or every one (quit).
+		internal static void ClearScene(bool all = false) {
 			foreach (GameObject go in objects.ToArray()) {
-				if (go.destroyed || go.transform.parent != null || go.dontDestroyOnLoad) continue;
+				if (go.destroyed || go.transform.parent != null || go.dontDestroyOnLoad && !all) continue;
 				DestroyNow(go);
 			}
 			toStart.RemoveAll(c => c.destroyed);
 			toDestroy.RemoveAll(d => d.Key.destroyed);
 		}
+
+		// The app quits: the engine destroys every scene object, so their OnDestroy runs.
+		public static void Quit() { ClearScene(true); }
 		#endregion
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's RuntimeAnimatorController: the state machine that an Animator plays, in
 // the plainest form. The start fills it in: the states of each layer (the first one of a layer is its
-// default), the transitions between them, and animation events.
+// default), the transitions between them, animation events, and objects that a state turns on or off.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -8,6 +8,7 @@ namespace UnityEngine {
 		internal readonly List<(string name, float length, bool loop, int layer)> states = new List<(string, float, bool, int)>();
 		internal readonly List<(string from, string to, string trigger)> transitions = new List<(string, string, string)>();
 		internal readonly List<(string state, float time, string method, object parameter)> events = new List<(string, float, string, object)>();
+		internal readonly List<(string state, string path, bool active)> actives = new List<(string, string, bool)>();
 
 		public RuntimeAnimatorController() { }
 		public RuntimeAnimatorController(string name) { this.name = name; }
@@ -29,6 +30,12 @@ namespace UnityEngine {
 		// scripts of the Animator's object, with the parameter if the method takes one.
 		public RuntimeAnimatorController AddEvent(string state, float time, string method, object parameter = null) {
 			events.Add((state, time, method, parameter));
+			return this;
+		}
+
+		// A clip's active curve: on entering the state, the object at path under the Animator is turned on or off.
+		public RuntimeAnimatorController AddActive(string state, string path, bool active) {
+			actives.Add((state, path, active));
 			return this;
 		}
 

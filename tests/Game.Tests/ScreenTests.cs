@@ -35,9 +35,35 @@ public class ScreenTests {
 		Assert.Equal(0.36f, MMSettings.instance.touchSenseRate, 3);
 	}
 
-	// The pause menu: Continue resumes, Settings opens over it and comes back; Retry, No, Title, Yes
-	// goes to the title (the confirm's Yes listeners no longer stack to a retry). The HUD's EXP
-	// toggle is remembered through the reload.
+	// The language toggles are one pair: EN pressed with JP on gives EN only, pressed again it stays
+	// on; the pause menu's texts are then in English.
+	[Fact]
+	public void LanguageTogglesAreOnePair() {
+		ToStage1();
+		TestScene.Do("press BtnPause\nframes 30\npress BtnSettings\nframes 2\npress TglJp\nframes 2");
+		Assert.Equal(Lang.JP, GameManager.lang);
+		TestScene.Do("press TglEn\nframes 2\npress TglEn\nframes 2");
+		Assert.True(!Find("TglJp").GetComponent<Toggle>().isOn && Find("TglEn").GetComponent<Toggle>().isOn);
+		TestScene.Do("press BtnExit\nframes 2\npress Btn_retry\nframes 2");
+		Assert.Equal(Lang.EN, GameManager.lang);
+		Assert.Equal("Restart the game\nAre you sure?", Text("Confirm/text"));
+	}
+
+	// Quitting destroys the scene before saving: the HUD's EXP toggle, saved in its OnDestroy, is in
+	// the saved file that the next start reads.
+	[Fact]
+	public void QuitSavesWhatTheSceneSavesOnDestroy() {
+		ToStage1();
+		string key = (string)TestScene.Get(UnityEngine.Object.FindObjectOfType<UICurExp>(), "key");
+		TestScene.Do("press BtnExp");
+		Program.Quit();
+		PlayerPrefs.Reload();
+		Assert.True(GdUtil.GetPrefBool(key));
+	}
+
+	// The pause menu: Continue resumes, Settings opens over it and comes back; Retry, No (the
+	// question's Yes goes with it), Title, Yes goes to the title (the confirm's Yes listeners no
+	// longer stack to a retry). The HUD's EXP toggle is remembered through the reload.
 	[Fact]
 	public void PauseResumesOpensSettingsAndItsTitleReachesTheTitle() {
 		ToStage1();
@@ -50,7 +76,9 @@ public class ScreenTests {
 		TestScene.Do("press Btn_continue\nframes 2");
 		Assert.True(Time.timeScale == 1f && Shown("BtnPause") && !Shown("UIPause(Clone)"));
 
-		TestScene.Do("press BtnPause\nframes 30\npress Btn_retry\nframes 30\npress Btn_no\nframes 30\npress Btn_title\nframes 30\npress Btn_yes");
+		TestScene.Do("press BtnPause\nframes 30\npress Btn_retry\nframes 30\npress Btn_no\nframes 30");
+		Assert.False(TestScene.Pressable("Btn_yes"));
+		TestScene.Do("press Btn_title\nframes 30\npress Btn_yes");
 		TestScene.StepUntil(() => Shown("TitleUI"), 300);
 		Assert.Equal(1f, Time.timeScale);
 		TestScene.ToStage();
@@ -58,18 +86,19 @@ public class ScreenTests {
 	}
 
 	// The upgrade between zones: the points go on Shot, whose level 2 draws three new skills; the one
-	// picked takes effect, Exit comes with the last point and play goes on in zone 2.
+	// picked takes effect, Exit comes only with the last point and play goes on in zone 2.
 	[Fact]
 	public void UpgradeBetweenZonesSpendsThePointsAndGivesANewSkill() {
 		ToStage1();
 		GameManager.playerMuteki = true;
 		GameManager.missileHolder.AddLv(2);
 		TestScene.StepUntil(() => Shown("BtnShot") && Button("BtnShot").interactable, 3000);
+		Assert.False(TestScene.Pressable("BtnUpgExit"));
 		TestScene.Do("press BtnShot\nframes 30\npress BtnShot");
 		TestScene.StepUntil(() => Shown("SkillRoot"), 120);
 		TestScene.Do("frames 60\npress Skill1\npress BtnOk");
 		PlayerSkillElement picked = ((PlayerSkillElement[])TestScene.Get(UIPlayerGetSkill.instance, "lotSkills"))[1];
-		TestScene.StepUntil(() => Playing("UpgRoot", "Exit_In"), 300);
+		TestScene.StepUntil(() => TestScene.Pressable("BtnUpgExit"), 300);
 		TestScene.Do("press BtnUpgExit");
 		TestScene.StepUntil(() => StageManager.instance.zoneNo == 2, 300);
 

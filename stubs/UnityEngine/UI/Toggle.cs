@@ -2,13 +2,17 @@
 namespace UnityEngine.UI {
 	public class Toggle : Selectable {
 		bool on;
+		ToggleGroup toggleGroup;
 
 		public bool isOn { get { return on; } set { on = value; } }
+		public ToggleGroup group { get { return toggleGroup; } set { toggleGroup = value; } }
 
-		// A click flips it, if it is active and interactable.
+		// A click flips it, if it is active and interactable; in a group it turns on, and the group's others off.
 		internal bool Press() {
 			if (!IsActive() || !interactable) return false;
-			on = !on;
+			if (toggleGroup != null)
+				foreach (Toggle t in FindObjectsOfType<Toggle>()) if (t.toggleGroup == toggleGroup) t.on = false;
+			on = toggleGroup != null || !on;
 			return true;
 		}
 	}
