@@ -18,7 +18,8 @@ public static class MainScene {
 
 	public static void Build() {
 		Layers();
-		GameObject cam = SceneKit.Obj("Main Camera", null, typeof(Camera));
+		// The camera is shaken through its parent.
+		GameObject cam = SceneKit.Obj("Main Camera", SceneKit.Obj("CameraShake", null, typeof(CameraShake)), typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		cam.GetComponent<Camera>().orthographicSize = 8f;

@@ -133,8 +133,11 @@ public class StageSceneBosses {
 		GameObject beam = SceneKit.Obj("LaserAnim", go);
 		SceneKit.Anim(beam, SceneKit.Controller("GiganticLaser", "Laser:0.5"));
 		beam.SetActive(false);
+		// The beam is off until it fires, as the laser's Start sets it.
+		GameObject laser = StageScene.Beam("Laser", go, new Vector2(0f, -10f), new Vector2(1.5f, 20f));
+		laser.SetActive(false);
 		SceneKit.Set(go.GetComponent<AsteroidLaser>(), "sight", SceneKit.Obj("Sight", go, typeof(SpriteRenderer)),
-			"laser", StageScene.Beam("Laser", go, new Vector2(0f, -10f), new Vector2(1.5f, 20f)), "animPredict", predict.GetComponent<Animator>(),
+			"laser", laser, "animPredict", predict.GetComponent<Animator>(),
 			"animLaser", beam.GetComponent<Animator>(), "audioSource", StageScene.Audio(go), "laserSec", 2f,
 			"sePredict", SceneKit.Clip("se_predict"), "seLaser", SceneKit.Clip("se_gigantic_laser"));
 		return go;
@@ -148,7 +151,8 @@ public class StageSceneBosses {
 		StageScene.Beam("Hit", laser, new Vector2(0.5f, 0f), new Vector2(1f, 0.2f));
 		GameObject relay = SceneKit.Prefab("ZodiacRelay", typeof(SpriteRenderer), typeof(ZodiacRelay), typeof(ZodiacRelayDown), typeof(WithinBorder));
 		SceneKit.Set(relay.GetComponent<ZodiacRelay>(), "pfbLaser", laser);
-		SceneKit.Set(relay.GetComponent<ZodiacRelayDown>(), "initSpd", 5f, "g", 10f);
+		// Slow enough that all 16 are still on the upper part of the screen when they stop.
+		SceneKit.Set(relay.GetComponent<ZodiacRelayDown>(), "initSpd", 0.5f, "g", 2f);
 		GameObject go = SceneKit.Prefab("ZodiacGen", typeof(ZodiacLaserConnector), typeof(ZodiacLaserGen));
 		SceneKit.Set(go.GetComponent<ZodiacLaserGen>(), "pfbRelay", relay, "pfbDummy", SceneKit.Prefab("ZodiacDummy", typeof(ZodiacRelayUp), typeof(WithinBorder)),
 			"audioSource", StageScene.Audio(go, SceneKit.Clip("se_zodiac")));

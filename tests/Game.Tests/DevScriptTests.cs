@@ -39,13 +39,34 @@ public class DevScriptTests {
 		AsteroidLaser laser = Find<AsteroidLaser>();
 		Assert.Equal(1, Count<ParticleSystem>());
 		TestScene.StepUntil(() => ((GameObject)TestScene.Get(laser, "laser")).activeSelf, 120);
+		// Space again while it fires: the old laser goes and the new one fires in its place.
+		TestScene.Do("key Space\nframes 2");
+		Assert.True(laser == null);
+		TestScene.StepUntil(() => ((GameObject)TestScene.Get(Find<AsteroidLaser>(), "laser")).activeSelf, 120);
 	}
 
+	// All 16 relays are still there when they are linked; the first chain from the topmost is 10 links or more.
 	[Fact]
 	public void AStartsTheZodiacWeb() {
 		TestScene.Load(TestScenes.Zodiac);
 		TestScene.Do("key A");
-		TestScene.StepUntil(() => Count<ZodiacLaser>() > 1, 300);
+		ZodiacLaserGen gen = Find<ZodiacLaserGen>();
+		TestScene.StepUntil(() => gen.finishedLaser, 600);
+		ZodiacRelay[] relays = Object.FindObjectsOfType<ZodiacRelay>();
+		Assert.Equal(16, relays.Length);
+		Assert.All(relays, r => Assert.True(r.hasConnected));
+		ZodiacRelay top = relays[0];
+		foreach (ZodiacRelay r in relays) if (r.transform.position.y > top.transform.position.y) top = r;
+		Assert.True(LongestPath(top, new System.Collections.Generic.HashSet<ZodiacRelay>()) >= 10);
+	}
+
+	static int LongestPath(ZodiacRelay from, System.Collections.Generic.HashSet<ZodiacRelay> path) {
+		path.Add(from);
+		int longest = 0;
+		foreach (ZodiacRelay r in (System.Collections.Generic.List<ZodiacRelay>)TestScene.Get(from, "listConnectedRelays"))
+			if (!path.Contains(r)) longest = Mathf.Max(longest, 1 + LongestPath(r, path));
+		path.Remove(from);
+		return longest;
 	}
 
 	[Fact]

@@ -18,6 +18,17 @@ public class MainSceneTests {
 		AssertInControl();
 	}
 
+	// A shake moves the camera, and it comes back.
+	[Fact]
+	public void ShakeMovesTheCameraAndItComesBack() {
+		TestScene.LoadMain(false);
+		Vector3 at = Camera.main.transform.position;
+		CameraShake.RandomShake(0.5f, 0.5f);
+		TestScene.Step(5);
+		Assert.NotEqual(at, Camera.main.transform.position);
+		TestScene.StepUntil(() => Camera.main.transform.position == at, 60);
+	}
+
 	static void AssertInControl() {
 		Assert.True(GameManager.player.gameObject.activeInHierarchy);
 		Assert.True(MMInput.enableControlPlayer);
