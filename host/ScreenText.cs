@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// The renderer's stand-in: writes what a player would see, as text. Each line begins with the frame.
 /// Screen changes (a UI root, or an object that an Animator state turns on or off, shown or hidden; an
 /// Animator state played on the UI), each text that a Text shows, each value of a slider or toggle
-/// that the player sets, a scene load, and once a second a status line (in a test scene, the line of its result, when it changes).
+/// that the player sets, a scene load, and once a second a status line (in a test scene, the line of
+/// its result, when it changes).
 /// </summary>
 public static class ScreenText {
 	static TextWriter output;
