@@ -109,13 +109,13 @@ public class StageManager : GdSingleton<StageManager> {
 			}
 		}
 
-		// The boss stopped the combo; the next stage starts with it running, as after the final boss.
-		GameManager.ResetPlayerCombo();
 		UIStageNoMgr.ClearStage(stageNo, zoneNo);
 		_allStageCleared = stageNo >= lastStageNo;
 
-		// Between stages the player leaves through the top.
+		// Between stages the player leaves through the top. The boss stopped the combo; the next
+		// stage starts with it running (the final boss resets it itself).
 		if (!_allStageCleared) {
+			GameManager.ResetPlayerCombo();
 			GameManager.enablePlayerControl = false;
 			GameManager.BeginPlayerActing_GoOutside();
 			while (!GameManager.playerActingEnded) {
