@@ -56,12 +56,7 @@ namespace UnityEngine {
 
 		// The engine's hash of a name: its CRC-32.
 		public static int StringToHash(string name) {
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name)) {
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-			}
-			return (int)~crc;
+			return (int)Application.Crc32(System.Text.Encoding.UTF8.GetBytes(name));
 		}
 		#endregion
 
@@ -128,7 +123,7 @@ namespace UnityEngine {
 			s.time = normalizedTime * s.length;
 			layers[layer] = s;
 			if (controller != null) {
-				foreach (var a in controller.actives.ToArray()) {
+				foreach (var a in controller.actives) {
 					Transform t = a.state == state ? transform.Find(a.path) : null;
 					if (t == null) continue;
 					t.gameObject.SetActive(a.active);
@@ -167,7 +162,7 @@ namespace UnityEngine {
 		void SendEvents(AnimatorStateInfo s, float from, bool first) {
 			if (controller == null || s.time <= from && !first) return;
 			bool loops = s.loop && s.length > 0f;
-			foreach (var e in controller.events.ToArray()) {
+			foreach (var e in controller.events) {
 				if (e.state != s.name) continue;
 				float t = e.time + (loops ? (float)Math.Floor(from / s.length) * s.length : 0f);
 				for (; t <= s.time; t += loops ? s.length : float.PositiveInfinity)
@@ -179,23 +174,19 @@ namespace UnityEngine {
 		void SendEvent(string method, object parameter) {
 			bool received = false;
 			foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) {
-				for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-					MethodInfo m = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
-						| BindingFlags.DeclaredOnly), x => x.Name == method && x.GetParameters().Length <= 1);
-					if (m == null) continue;
-					received = true;
-					ParameterInfo[] ps = m.GetParameters();
-					object[] args = null;
-					if (ps.Length == 1) {
-						Type pt = ps[0].ParameterType;
-						args = new[] { pt.IsInstanceOfType(parameter) ? parameter : pt.IsValueType ? Activator.CreateInstance(pt) : null };
-					}
-					try {
-						m.Invoke(mb, args);
-					} catch (TargetInvocationException ex) {
-						Debug.LogException(ex.InnerException);
-					}
-					break;
+				MethodInfo m = EngineLoop.FindMessage(mb.GetType(), method);
+				if (m == null) continue;
+				received = true;
+				ParameterInfo[] ps = m.GetParameters();
+				object[] args = null;
+				if (ps.Length == 1) {
+					Type pt = ps[0].ParameterType;
+					args = new[] { pt.IsInstanceOfType(parameter) ? parameter : pt.IsValueType ? Activator.CreateInstance(pt) : null };
+				}
+				try {
+					m.Invoke(mb, args);
+				} catch (TargetInvocationException ex) {
+					Debug.LogException(ex.InnerException);
 				}
 			}
 			if (!received) Debug.LogError("AnimationEvent '" + method + "' on Animator '" + name + "' has no receiver!");

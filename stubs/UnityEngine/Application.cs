@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Application (only what the game calls).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -54,14 +55,19 @@ namespace UnityEngine {
 			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
 			s.Write(head, 0, 8);
 			s.Write(data, 0, data.Length);
+			byte[] c = new byte[4];
+			BigEndian(c, 0, (int)Crc32(head.Skip(4).Concat(data)));
+			s.Write(c, 0, 4);
+		}
+
+		// CRC-32, as PNG and the engine's name hashes use it.
+		internal static uint Crc32(IEnumerable<byte> bytes) {
 			uint crc = 0xffffffff;
-			foreach (byte b in head.Skip(4).Concat(data)) {
+			foreach (byte b in bytes) {
 				crc ^= b;
 				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1;
 			}
-			byte[] c = new byte[4];
-			BigEndian(c, 0, (int)~crc);
-			s.Write(c, 0, 4);
+			return ~crc;
 		}
 
 		static void BigEndian(byte[] b, int at, int v) {

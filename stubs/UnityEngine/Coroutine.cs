@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object wait;
 		float waitUntil;
@@ -14,7 +13,6 @@ namespace UnityEngine {
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) {
 			this.owner = owner;
-			root = routine;
 			stack.Push(routine);
 		}
 

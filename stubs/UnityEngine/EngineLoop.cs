@@ -90,7 +90,7 @@ namespace UnityEngine {
 		}
 
 		// The most derived method of that name, private ones of base classes included, as the engine finds it.
-		static MethodInfo FindMessage(Type type, string message) {
+		internal static MethodInfo FindMessage(Type type, string message) {
 			if (!messages.TryGetValue(type, out Dictionary<string, MethodInfo> table)) messages[type] = table = new Dictionary<string, MethodInfo>();
 			if (table.TryGetValue(message, out MethodInfo found)) return found;
 			for (Type t = type; t != null && t != typeof(Component); t = t.BaseType) {
@@ -153,7 +153,7 @@ namespace UnityEngine {
 					if (nowActive) Activate(c);
 					else {
 						Deactivate(c);
-						if (c is MonoBehaviour mb) foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
+						if (c is MonoBehaviour mb) mb.StopAllCoroutines();
 					}
 				}
 			}
@@ -209,7 +209,7 @@ namespace UnityEngine {
 		static void EndComponent(Component c) {
 			if (c.destroyed) return;
 			Deactivate(c);
-			if (c is MonoBehaviour mb) foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
+			if (c is MonoBehaviour mb) mb.StopAllCoroutines();
 			if (c.awoken) Send(c, "OnDestroy");
 		}
 		#endregion

@@ -17,10 +17,6 @@ namespace UnityEngine {
 			co.Step();
 			return co;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine co in coroutines.ToArray()) if (co.root == routine) co.Stop();
-		}
 		public void StopAllCoroutines() {
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 		}

@@ -101,13 +101,14 @@ namespace UnityEngine {
 		static void Contacts(Collider2D[] cols, Rigidbody2D[] owners) {
 			HashSet<long> now = new HashSet<long>();
 			List<int[]> entered = new List<int[]>();
+			Shape2D[] shapes = Array.ConvertAll(cols, c => c.shape);
 			for (int i = 0; i < cols.Length; i++) {
 				if (!cols[i].isTrigger) continue;
 				for (int k = 0; k < cols.Length; k++) {
 					if (k == i || owners[i] == null && owners[k] == null || owners[i] == owners[k]) continue;
 					int a = cols[i].GetInstanceID(), b = cols[k].GetInstanceID();
 					long key = (long)Math.Min(a, b) << 32 | (uint)Math.Max(a, b);
-					if (now.Contains(key) || !Shape2D.Overlap(cols[i].shape, cols[k].shape)) continue;
+					if (now.Contains(key) || !Shape2D.Overlap(shapes[i], shapes[k])) continue;
 					now.Add(key);
 					if (!touching.Contains(key)) entered.Add(new[] { i, k });
 				}

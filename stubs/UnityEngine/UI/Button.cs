@@ -11,9 +11,9 @@ namespace UnityEngine.UI {
 
 		public ButtonClickedEvent onClick { get { return clicked; } set { clicked = value; } }
 
-		// A click: only an active and interactable button answers it.
+		// A click (the EventSystem sends it to active buttons): only an interactable one answers it.
 		internal bool Press() {
-			if (!IsActive() || !interactable) return false;
+			if (!interactable) return false;
 			clicked.Invoke();
 			return true;
 		}

@@ -7,9 +7,10 @@ namespace UnityEngine.UI {
 		public bool isOn { get { return on; } set { on = value; } }
 		public ToggleGroup group { get { return toggleGroup; } set { toggleGroup = value; } }
 
-		// A click flips it, if it is active and interactable; in a group it turns on, and the group's others off.
+		// A click (the EventSystem sends it to active toggles) flips it, if it is interactable; in a group it
+		// turns on, and the group's others off.
 		internal bool Press() {
-			if (!IsActive() || !interactable) return false;
+			if (!interactable) return false;
 			if (toggleGroup != null)
 				foreach (Toggle t in FindObjectsOfType<Toggle>()) if (t.toggleGroup == toggleGroup) t.on = false;
 			on = toggleGroup != null || !on;
