@@ -28,7 +28,6 @@ namespace UnityEngine {
 			if (wait is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame) return false;
 			if (wait is WaitForSeconds) return Time.time >= waitUntil;
-			if (wait is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= waitUntil;
 			if (wait is Coroutine c) return c.done;
 			return Time.frameCount > waitFrame;
 		}
@@ -56,7 +55,6 @@ namespace UnityEngine {
 				wait = y;
 				waitFrame = Time.frameCount;
 				if (y is WaitForSeconds ws) waitUntil = Time.time + ws.seconds;
-				if (y is WaitForSecondsRealtime wr) waitUntil = Time.realtimeSinceStartup + wr.seconds;
 				return;
 			}
 		}

@@ -240,10 +240,10 @@ namespace UnityEngine {
 			return go;
 		}
 
-		// Destroys every scene object that is not kept on load (a scene change), or every one (quit).
-		internal static void ClearScene(bool all = false) {
+		// Destroys every scene object (a scene change, or quit).
+		internal static void ClearScene() {
 			foreach (GameObject go in objects.ToArray()) {
-				if (go.destroyed || go.transform.parent != null || go.dontDestroyOnLoad && !all) continue;
+				if (go.destroyed || go.transform.parent != null) continue;
 				DestroyNow(go);
 			}
 			toStart.RemoveAll(c => c.destroyed);
@@ -251,7 +251,7 @@ namespace UnityEngine {
 		}
 
 		// The app quits: the engine destroys every scene object, so their OnDestroy runs.
-		public static void Quit() { ClearScene(true); }
+		public static void Quit() { ClearScene(); }
 		#endregion
 	}
 }

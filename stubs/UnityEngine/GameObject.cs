@@ -34,7 +34,6 @@ namespace UnityEngine {
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (active == value) return;

@@ -23,8 +23,6 @@ namespace UnityEngine {
 			names[layer] = layerName ?? "";
 		}
 
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-
 		public static int NameToLayer(string layerName) {
 			if (string.IsNullOrEmpty(layerName)) return -1;
 			return Array.IndexOf(names, layerName);

@@ -13,8 +13,6 @@ namespace UnityEngine {
 		Bounds box;
 
 		#region Vertex data
-		public int vertexCount { get { return verts.Length; } }
-
 		// A new count resizes the other channels; it may not drop vertices that indices still use.
 		public Vector3[] vertices {
 			get { return (Vector3[])verts.Clone(); }
@@ -47,8 +45,6 @@ namespace UnityEngine {
 		#endregion
 
 		#region Indices
-		public int subMeshCount { get { return subIndices.Length; } }
-
 		// All triangles of all submeshes; setting them makes one submesh of triangles.
 		public int[] triangles {
 			get {
@@ -74,7 +70,6 @@ namespace UnityEngine {
 			topologies[submesh] = topology;
 			if (calculateBounds) RecalculateBounds();
 		}
-		public int[] GetIndices(int submesh) { return (int[])subIndices[submesh].Clone(); }
 
 		// Whole primitives only, each index naming an existing vertex.
 		bool IndicesValid(int[] indices, MeshTopology topology) {

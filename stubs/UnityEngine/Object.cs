@@ -8,7 +8,6 @@ namespace UnityEngine {
 		static int nextId = 1;
 		internal int instanceId = nextId++;
 		internal bool destroyed;
-		internal bool dontDestroyOnLoad;
 
 		string objectName = "";
 		public virtual string name { get { return objectName; } set { objectName = value; } }
@@ -48,10 +47,6 @@ namespace UnityEngine {
 		public static void Destroy(Object obj, float t) {
 			if (IsNull(obj)) return;
 			EngineLoop.QueueDestroy(obj, t);
-		}
-		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
 		#endregion
 

@@ -6,16 +6,12 @@ using System.Linq;
 
 namespace UnityEngine {
 	public static class Physics2D {
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
 		static readonly List<Collider2D> colliders = new List<Collider2D>();
 		static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 		static HashSet<long> touching = new HashSet<long>();
 
 		static Physics2D() { EngineLoop.afterFixedStep += Step; }
 
-		public static bool queriesHitTriggers { get; set; } = true;
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
 		internal static void Register(Collider2D c) { colliders.Add(c); }
@@ -48,11 +44,11 @@ namespace UnityEngine {
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
 			for (int i = 0; i < colliders.Count; i++) {
 				Collider2D c = colliders[i];
-				if (!c.live || (layerMask & (1 << c.gameObject.layer)) == 0 || c.isTrigger && !queriesHitTriggers) continue;
+				if (!c.live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Shape2D s = c.shape;
 				if (!s.Touches(lo, hi)) continue;
 				if (Shape2D.Sweep(q, origin, d, distance, s, out float t, out Vector2 p, out Vector2 n))
-					hits.Add(new RaycastHit2D(c, p, n, t, distance > 0f && !float.IsInfinity(distance) ? t / distance : 0f));
+					hits.Add(new RaycastHit2D(c, p, n, t));
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}

@@ -3,10 +3,10 @@ namespace UnityEngine {
 	public struct RaycastHit2D {
 		Collider2D m_Collider;
 		Vector2 m_Point, m_Normal;
-		float m_Distance, m_Fraction;
+		float m_Distance;
 
-		internal RaycastHit2D(Collider2D collider, Vector2 point, Vector2 normal, float distance, float fraction) {
-			m_Collider = collider; m_Point = point; m_Normal = normal; m_Distance = distance; m_Fraction = fraction;
+		internal RaycastHit2D(Collider2D collider, Vector2 point, Vector2 normal, float distance) {
+			m_Collider = collider; m_Point = point; m_Normal = normal; m_Distance = distance;
 		}
 
 		public Collider2D collider { get { return m_Collider; } }
@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public Vector2 point { get { return m_Point; } }
 		public Vector2 normal { get { return m_Normal; } }
 		public float distance { get { return m_Distance; } }
-		public float fraction { get { return m_Fraction; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.m_Collider != null; }

@@ -6,7 +6,7 @@ namespace UnityEngine {
 		Material[] shared = new Material[0];
 		int layerId;
 		int order;
-		// The materials this renderer copied for itself on a read of material/materials.
+		// The materials this renderer copied for itself on a read of material.
 		[System.NonSerialized] readonly List<Material> own = new List<Material>();
 
 		public bool enabled { get; set; } = true;
@@ -23,17 +23,6 @@ namespace UnityEngine {
 				if (shared.Length == 0) shared = new Material[1];
 				shared[0] = value;
 			}
-		}
-		public Material[] materials {
-			get {
-				for (int i = 0; i < shared.Length; i++) Own(i);
-				return (Material[])shared.Clone();
-			}
-			set { sharedMaterials = value; }
-		}
-		public Material[] sharedMaterials {
-			get { return (Material[])shared.Clone(); }
-			set { shared = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
 
 		Material Own(int i) {

@@ -14,21 +14,20 @@ namespace UnityEngine {
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 		public bool isKinematic { get; set; }
 		public RigidbodyInterpolation2D interpolation { get; set; }
-		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
 		// The body follows its transform (transforms are synced before each step).
 		public Vector2 position { get { return transform.position; } }
 
 		// Moves the body to position at the next physics step.
 		public void MovePosition(Vector2 position) { moveTarget = position; hasMove = true; }
 
-		internal float inverseMass { get { return isKinematic || mass <= 0f ? 0f : 1f / mass; } }
+		// Every body weighs 1.
+		internal float inverseMass { get { return isKinematic ? 0f : 1f; } }
 		internal bool live { get { return !destroyed && gameObject.activeInHierarchy; } }
 
 		// Where the body would go this step, before the joints pull on it.
 		internal void Integrate(float dt) {
 			start = transform.position;
-			if (!isKinematic) m_Velocity += (Physics2D.gravity * gravityScale + force * inverseMass) * dt;
+			if (!isKinematic) m_Velocity += (Physics2D.gravity + force * inverseMass) * dt;
 			force = Vector2.zero;
 			next = hasMove ? moveTarget : start + m_Velocity * dt;
 			hasMove = false;

@@ -13,14 +13,11 @@ namespace UnityEngine {
 		public static float unscaledDeltaTime { get { return frameSeconds; } }
 		public static float fixedDeltaTime { get; set; } = frameSeconds;
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame() {
 			frameCount++;
 			time += deltaTime;
-			unscaledTime += frameSeconds;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's EventSystem: the scene's UI input. The engine's input module is not
-// rebuilt: the start says which UI object the pointer is over, and taps UI objects with Click and PointerDown.
+// rebuilt: the start taps UI objects by name with Click and PointerDown, apart from the touches it gives.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -14,15 +14,13 @@ namespace UnityEngine.EventSystems {
 			set { if (value != null && systems.Remove(value)) systems.Insert(0, value); }
 		}
 
-		// Set by the start: the UI object under the pointer (mouse or any touch), or null.
-		public static GameObject pointerOver { get; set; }
-
 		void OnEnable() { systems.Add(this); }
 		void OnDisable() { systems.Remove(this); }
 
-		// Whether the pointer (the mouse, or the touch with that finger id) is over an active UI object.
+		// Whether the pointer (the mouse, or the touch with that finger id) is over a UI object: the start's
+		// touches never are, as it taps UI objects apart.
 		public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
-		public bool IsPointerOverGameObject(int pointerId) { return pointerOver != null && pointerOver.activeInHierarchy; }
+		public bool IsPointerOverGameObject(int pointerId) { return false; }
 
 		#region Input from the start
 		// A tap on target: a pointer-down, a pointer-up and a click, as a finger gives. A Button or Toggle that is

@@ -2,7 +2,6 @@
 namespace UnityEngine.EventSystems {
 	public class PointerEventData : BaseEventData {
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
 	}
 }

@@ -6,18 +6,14 @@ using System.Collections.Generic;
 namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static readonly List<string> order = new List<string>();
 		static string active = "";
 		static string pending;
 
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-		public static void RegisterScene(string name, Action build) {
-			if (!builders.ContainsKey(name)) order.Add(name);
-			builders[name] = build;
-		}
+		public static void RegisterScene(string name, Action build) { builders[name] = build; }
 
-		public static Scene GetActiveScene() { return new Scene(active, order.IndexOf(active)); }
+		public static Scene GetActiveScene() { return new Scene(active); }
 
 		// As in the engine, the load takes place at the end of the frame; outside a frame, at once.
 		public static void LoadScene(string sceneName) {
@@ -25,7 +21,6 @@ namespace UnityEngine.SceneManagement {
 			pending = sceneName;
 			if (!EngineLoop.inFrame) LoadPending();
 		}
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(order[sceneBuildIndex]); }
 
 		internal static void LoadPending() {
 			if (pending == null) return;
