@@ -16,13 +16,17 @@ public static class MainScene {
 		SortingLayer.SetLayerNames("Default", "BG_front", "Wall", "WallLine", "EnemyBack", "EnemyBullet2", "Missile", "Player");
 	}
 
-	public static void Build() {
-		Layers();
-		// The camera is shaken through its parent.
-		GameObject cam = SceneKit.Obj("Main Camera", SceneKit.Obj("CameraShake", null, typeof(CameraShake)), typeof(Camera));
+	// The camera over the play area; shaken through a CameraShake parent when asked.
+	public static void MainCamera(bool shake) {
+		GameObject cam = SceneKit.Obj("Main Camera", shake ? SceneKit.Obj("CameraShake", null, typeof(CameraShake)) : null, typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		cam.GetComponent<Camera>().orthographicSize = 8f;
+	}
+
+	public static void Build() {
+		Layers();
+		MainCamera(true);
 		SceneKit.Obj("EventSystem", null, typeof(EventSystem));
 		SceneKit.Obj("SoundPlayer", null, typeof(AudioSource), typeof(SoundPlayer));
 

@@ -95,12 +95,17 @@ public static class Program {
 		return new Touch(t.Value.fingerId, t.Value.position, TouchPhase.Stationary);
 	}
 
-	// Presses a button or a toggle, named by its object's name or path, that is active and interactable.
+	// A button or a toggle, named by its object's name or path, that is active and interactable; null when none.
+	public static Selectable Pressable(string name) {
+		foreach (Selectable b in UnityEngine.Object.FindObjectsOfType<Selectable>())
+			if ((b is Button || b is Toggle) && ScreenText.Named(b.transform, name) && b.interactable && b.isActiveAndEnabled) return b;
+		return null;
+	}
+
+	// Presses what Pressable finds, or else an active EventTrigger of that name.
 	static void Press(string name) {
-		foreach (Selectable b in UnityEngine.Object.FindObjectsOfType<Selectable>()) {
-			if (!(b is Button || b is Toggle)) continue;
-			if (b.gameObject.name != name && !ScreenText.PathOf(b.transform).EndsWith("/" + name)) continue;
-			if (!b.interactable || !b.isActiveAndEnabled) continue;
+		Selectable b = Pressable(name);
+		if (b != null) {
 			ScreenText.Write("press " + ScreenText.PathOf(b.transform));
 			EventSystem.Click(b.gameObject);
 			return;

@@ -38,6 +38,11 @@ public static class ScreenText {
 		return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
 	}
 
+	// Whether t is named so, by its name or the end of its path.
+	public static bool Named(Transform t, string name) {
+		return t.gameObject.name == name || PathOf(t).EndsWith("/" + name);
+	}
+
 	// Called after each frame.
 	public static void Frame() {
 		if (output == null) return;

@@ -7,9 +7,14 @@ using UnityEngine.UI;
 /// background, the music, the scroll and the enemy managers, and the end roll.
 /// </summary>
 public static class StageScene {
+	// GameParam with the scroll speeds.
+	public static void ScrollSpeeds(GameObject parent) {
+		SceneKit.Set(SceneKit.Obj("GameParam", parent).AddComponent<GameParam>(), "_scrollSpeed", 4f, "_scrollSpeedForNormal", 3f);
+	}
+
 	public static void Build(MainFlow flow, GameObject mgrGame) {
 		// The in-game managers; MainFlow turns them off for the end roll.
-		SceneKit.Set(SceneKit.Obj("GameParam", mgrGame).AddComponent<GameParam>(), "_scrollSpeed", 4f, "_scrollSpeedForNormal", 3f);
+		ScrollSpeeds(mgrGame);
 		GameObject gen = SceneKit.Obj("ObjectGenerator", mgrGame);
 		// The spawn line, inside the band where road walls are on (RoadBlock: ±7).
 		gen.transform.position = new Vector3(0f, 6.5f, 0f);
@@ -26,16 +31,16 @@ public static class StageScene {
 		StageSceneBosses b = new StageSceneBosses(e);
 		GameObject holder = SceneKit.Obj("ZoneHolder", mgrGame);
 		GameObject zone1 = SceneKit.Prefab("Stage1_zone", typeof(Stage1_zone));
-		SceneKit.Set(zone1.GetComponent<Stage1_zone>(), "pfbRoad", e.Road("Stage1_Road", typeof(Stage1_Road)), "pfbEnemyFall", e.obstacle,
+		SceneKit.Set(zone1.GetComponent<Stage1_zone>(), "pfbRoad", StageSceneEnemies.Road("Stage1_Road", typeof(Stage1_Road)), "pfbEnemyFall", e.obstacle,
 			"pfbEnemyZigzag", e.zigzag, "pfbEnemyHouston", e.houston, "pfbMightyBall", e.mighty, "pfbBoss", b.boss);
 		GameObject zone2 = SceneKit.Prefab("Stage2_zone", typeof(Stage2_zone));
-		SceneKit.Set(zone2.GetComponent<Stage2_zone>(), "pfbRoad", e.Road("Stage2_Road", typeof(Stage2_Road)), "pfbEnemyObstacle", e.obstacle,
+		SceneKit.Set(zone2.GetComponent<Stage2_zone>(), "pfbRoad", StageSceneEnemies.Road("Stage2_Road", typeof(Stage2_Road)), "pfbEnemyObstacle", e.obstacle,
 			"pfbEnemyIronBall", e.ironBall, "pfbEnemyGunner", e.gunner, "pfbEnemyZigzag", e.zigzag, "pfbBoss", b.boss);
 		GameObject zone3 = SceneKit.Prefab("Stage3_zone", typeof(Stage3_zone));
-		SceneKit.Set(zone3.GetComponent<Stage3_zone>(), "pfbRoad", e.Road("Stage3_Road", typeof(Stage3_Road)), "pfbEnemyIcicle", e.icicle,
+		SceneKit.Set(zone3.GetComponent<Stage3_zone>(), "pfbRoad", StageSceneEnemies.Road("Stage3_Road", typeof(Stage3_Road)), "pfbEnemyIcicle", e.icicle,
 			"pfbEnemyGuillotine", e.guillotine, "pfbEnemyHouston", e.houston, "pfbEnemyGunnerLaser", e.gunnerLaser, "pfbBoss", b.stage3Boss);
 		GameObject zone4 = SceneKit.Prefab("Stage4_zone", typeof(Stage4_zone));
-		SceneKit.Set(zone4.GetComponent<Stage4_zone>(), "pfbAsteroidWall", e.asteroidWall, "pfbBoss", b.stage4Boss);
+		SceneKit.Set(zone4.GetComponent<Stage4_zone>(), "pfbAsteroidWall", StageSceneEnemies.NewAsteroidWall(), "pfbBoss", b.stage4Boss);
 		SceneKit.Set(holder.AddComponent<ZoneHolder>(), "pfbZones", new[] { zone1, zone2, zone3, zone4 });
 
 		BuildBg();

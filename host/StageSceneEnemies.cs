@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class StageSceneEnemies {
 	public readonly GameObject shot, accShot, obstacle, propeller, zigzag, houston, mighty, ironBall, gunner;
-	public readonly GameObject icicle, guillotine, laserLong, gunnerLaser, asteroidWall;
+	public readonly GameObject icicle, guillotine, laserLong, gunnerLaser;
 
 	public StageSceneEnemies() {
 		shot = StageScene.Shot("EnemyShot", typeof(EnemyShot));
@@ -69,7 +69,10 @@ public class StageSceneEnemies {
 		StageScene.Skeleton(gunnerLaser);
 		SceneKit.Set(gunnerLaser.GetComponent<EnemyGunnerLaser>(), "refShield", SceneKit.Obj("Shield", gunnerLaser), "pfbLaserLong", laserLong,
 			"effShieldBreak", SceneKit.Prefab("ShieldBreak", typeof(ParticleSystem)), "seShieldBreak", SceneKit.Clip("se_shield_break"));
+	}
 
+	// Stage 4's wall of asteroids.
+	public static GameObject NewAsteroidWall() {
 		// Asteroids are walls: a polygon of radius 0.5, scaled to their size.
 		GameObject asteroid = SceneKit.Prefab("Asteroid", typeof(PolygonCollider2D), typeof(Asteroid));
 		asteroid.layer = LayerMask.NameToLayer("Wall");
@@ -79,8 +82,9 @@ public class StageSceneEnemies {
 		asteroid.GetComponent<PolygonCollider2D>().SetPath(0, ring);
 		SceneKit.Obj("Sprite", asteroid, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = SceneKit.Sprite("asteroid");
 		SceneKit.Set(asteroid.GetComponent<Asteroid>(), "explosionRad", 0.3f);
-		asteroidWall = SceneKit.Prefab("AsteroidWall", typeof(AsteroidWall));
-		SceneKit.Set(asteroidWall.GetComponent<AsteroidWall>(), "pfbAsteroid", new[] { asteroid });
+		GameObject wall = SceneKit.Prefab("AsteroidWall", typeof(AsteroidWall));
+		SceneKit.Set(wall.GetComponent<AsteroidWall>(), "pfbAsteroid", new[] { asteroid });
+		return wall;
 	}
 
 	// A thing thrown down that sinks with the scroll once it touches a wall.
@@ -92,7 +96,7 @@ public class StageSceneEnemies {
 
 	// A road of straight blocks: entrance and exit, a plain and a slanting one (also mirrored), a
 	// narrow hard one. Each block has two walls (EdgeCollider2D) from y 0 to its length.
-	public GameObject Road(string name, Type type) {
+	public static GameObject Road(string name, Type type) {
 		GameObject road = SceneKit.Prefab(name, type);
 		SceneKit.Set(road.GetComponent<Road>(), "width", 5f, "length", 60f,
 			"pfbEntranceBlocks", new[] { Block("Entrance", 2.5f, 0f, 6f, false) }, "pfbExitBlocks", new[] { Block("Exit", 2.5f, 0f, 6f, false) },

@@ -32,26 +32,22 @@ public static class TestScenes {
 		status[name] = line;
 	}
 
-	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-	static int Count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+	public static int Count<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 	static string Format(string f, params object[] args) { return string.Format(CultureInfo.InvariantCulture, f, args); }
 
 	// The layers, a camera over the play area (under a CameraShake when asked), the scroll speed when asked.
 	static void Base(bool shake = false, bool scroll = false) {
 		MainScene.Layers();
-		GameObject cam = Obj("Main Camera", shake ? Obj("CameraShake", null) : null, typeof(Camera));
-		cam.tag = "MainCamera";
-		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
-		cam.GetComponent<Camera>().orthographicSize = 8f;
-		if (shake) cam.transform.parent.gameObject.AddComponent<CameraShake>();
-		if (scroll) Set(Obj("GameParam", null).AddComponent<GameParam>(), "_scrollSpeed", 4f, "_scrollSpeedForNormal", 3f);
+		MainScene.MainCamera(shake);
+		if (scroll) StageScene.ScrollSpeeds(null);
 	}
 
 	#region The scenes
 	// Space builds the road again (it does not scroll).
 	public static void CreateBlock() {
 		Base(scroll: true);
-		Set(Obj("TestCreateBlock", null).AddComponent<TestCreateBlock>(), "pfbCreator", new StageSceneEnemies().Road("Stage1_Road", typeof(Stage1_Road)));
+		Set(Obj("TestCreateBlock", null).AddComponent<TestCreateBlock>(), "pfbCreator", StageSceneEnemies.Road("Stage1_Road", typeof(Stage1_Road)));
 	}
 	static string RoadLine() {
 		Road r = Find<Road>();
@@ -62,7 +58,7 @@ public static class TestScenes {
 	// Space builds a new asteroid wall in place of the last.
 	public static void CreateAsteroid() {
 		Base(scroll: true);
-		Set(Obj("TestCreateAsteroid", null).AddComponent<TestCreateAsteroid>(), "pfbAsteroidWall", new StageSceneEnemies().asteroidWall);
+		Set(Obj("TestCreateAsteroid", null).AddComponent<TestCreateAsteroid>(), "pfbAsteroidWall", StageSceneEnemies.NewAsteroidWall());
 	}
 	static string AsteroidLine() {
 		AsteroidWall w = Find<AsteroidWall>();

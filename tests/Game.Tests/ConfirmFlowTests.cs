@@ -14,17 +14,16 @@ public class ConfirmFlowTests {
 			new GameObject("EventSystem", typeof(EventSystem));
 			new GameObject("SoundPlayer", typeof(AudioSource), typeof(SoundPlayer));
 			new GameObject("UICommonRoot", typeof(RectTransform), typeof(UICommonRoot));
-			GameObject pfb = TestScene.Prefab("UIConfirm", typeof(RectTransform), typeof(Animator));
-			TestScene.Child(pfb, "Btn_yes", typeof(RectTransform), typeof(Button));
-			TestScene.Child(pfb, "Btn_no", typeof(RectTransform), typeof(Button));
-			TestScene.Child(pfb, "text", typeof(RectTransform), typeof(Text));
-			pfb.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("Confirm")
-				.AddState("Confirm_In", 0.5f).AddState("Confirm_Out", 0.5f);
+			GameObject pfb = SceneKit.Prefab("UIConfirm", typeof(RectTransform), typeof(Animator));
+			SceneKit.Ui("Btn_yes", pfb, typeof(Button));
+			SceneKit.Ui("Btn_no", pfb, typeof(Button));
+			SceneKit.Ui("text", pfb, typeof(Text));
+			pfb.GetComponent<Animator>().runtimeAnimatorController = SceneKit.Controller("Confirm", "Confirm_In:0.5", "Confirm_Out:0.5");
 			GameObject go = new GameObject("Confirm");
 			go.SetActive(false);
 			flow = go.AddComponent<ConfirmFlow>();
-			TestScene.Set(flow, "pfbUiConfirm", pfb);
-			foreach (string se in new[] { "seIn", "seOut", "seBtn" }) TestScene.Set(flow, se, new AudioClip(se, 0.2f));
+			SceneKit.Set(flow, "pfbUiConfirm", pfb);
+			foreach (string se in new[] { "seIn", "seOut", "seBtn" }) SceneKit.Set(flow, se, new AudioClip(se, 0.2f));
 			go.SetActive(true);
 		});
 		flow.eventOnYes += () => yes++;

@@ -1,19 +1,17 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestScenes;
 
 // The developer's test and dev scripts, each in its test scene as the start builds it (PlayerDamage and
 // SkillTreeFlow in the main scene), started by their keys.
 public class DevScriptTests {
-	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-	static int Count<T>() where T : Object { return Object.FindObjectsOfType<T>().Length; }
-
 	[Fact]
 	public void SpaceBuildsTheRoadAgain() {
 		TestScene.Load(TestScenes.CreateBlock);
 		TestScene.Do("key Space\nframes 10");
 		Road road = Find<Road>();
-		var blocks = (System.Collections.Generic.List<RoadBlock>)TestScene.Get(road, "blocks");
+		var blocks = (System.Collections.Generic.List<RoadBlock>)SceneKit.Get(road, "blocks");
 		RoadBlock first = blocks[0];
 		Assert.True(blocks.Count > 2);
 		TestScene.Do("key Space\nframes 10");
@@ -38,11 +36,11 @@ public class DevScriptTests {
 		TestScene.Do("key Space");
 		AsteroidLaser laser = Find<AsteroidLaser>();
 		Assert.Equal(1, Count<ParticleSystem>());
-		TestScene.StepUntil(() => ((GameObject)TestScene.Get(laser, "laser")).activeSelf, 120);
+		TestScene.StepUntil(() => ((GameObject)SceneKit.Get(laser, "laser")).activeSelf, 120);
 		// Space again while it fires: the old laser goes and the new one fires in its place.
 		TestScene.Do("key Space\nframes 2");
 		Assert.True(laser == null);
-		TestScene.StepUntil(() => ((GameObject)TestScene.Get(Find<AsteroidLaser>(), "laser")).activeSelf, 120);
+		TestScene.StepUntil(() => ((GameObject)SceneKit.Get(Find<AsteroidLaser>(), "laser")).activeSelf, 120);
 	}
 
 	// All 16 relays are still there when they are linked; the first chain from the topmost is 10 links or more.
@@ -63,7 +61,7 @@ public class DevScriptTests {
 	static int LongestPath(ZodiacRelay from, System.Collections.Generic.HashSet<ZodiacRelay> path) {
 		path.Add(from);
 		int longest = 0;
-		foreach (ZodiacRelay r in (System.Collections.Generic.List<ZodiacRelay>)TestScene.Get(from, "listConnectedRelays"))
+		foreach (ZodiacRelay r in (System.Collections.Generic.List<ZodiacRelay>)SceneKit.Get(from, "listConnectedRelays"))
 			if (!path.Contains(r)) longest = Mathf.Max(longest, 1 + LongestPath(r, path));
 		path.Remove(from);
 		return longest;
@@ -140,7 +138,7 @@ public class DevScriptTests {
 	public void UShowsASkillPointOnTheHud() {
 		TestScene.LoadMain(false);
 		TestScene.ToStage();
-		NumController hud = (NumController)TestScene.Get(Find<UIPlayerLv>(), "numSkillPt");
+		NumController hud = (NumController)SceneKit.Get(Find<UIPlayerLv>(), "numSkillPt");
 		int sp = hud.num;
 		TestScene.Do("key U\nframes 2");
 		Assert.Equal(sp + 1, hud.num);

@@ -12,16 +12,16 @@ public class EnemyGunnerTests {
 		TestScene.Load(() => {
 			new GameObject("EnemyManager", typeof(EnemyManager));
 			new GameObject("GdPoolManager", typeof(GdPoolManager));
-			GameObject shot = TestScene.Prefab("AccShot", typeof(CircleCollider2D), typeof(EnemyBody), typeof(EnemyAccShot));
+			GameObject shot = SceneKit.Prefab("AccShot", typeof(CircleCollider2D), typeof(EnemyBody), typeof(EnemyAccShot));
 			GameObject go = new GameObject("Gunner");
 			go.transform.position = new Vector3(0f, 5f, 0f);
 			go.AddComponent<BoxCollider2D>();
-			TestScene.Child(go, "Spine", typeof(MeshRenderer), typeof(SkeletonAnimation));
+			SceneKit.Obj("Spine", go, typeof(MeshRenderer), typeof(SkeletonAnimation));
 			gunner = go.AddComponent<EnemyGunner>();
-			TestScene.Set(gunner, "pfbAccShot", shot);
-			TestScene.Set(gunner, "seShot", new AudioClip("shot", 0.2f));
-			TestScene.Set(gunner, "audioSource", go.AddComponent<AudioSource>());
-			TestScene.Set(gunner, "shotFactory", go.AddComponent<EnemyShotFactory>());
+			SceneKit.Set(gunner, "pfbAccShot", shot);
+			SceneKit.Set(gunner, "seShot", new AudioClip("shot", 0.2f));
+			SceneKit.Set(gunner, "audioSource", go.AddComponent<AudioSource>());
+			SceneKit.Set(gunner, "shotFactory", go.AddComponent<EnemyShotFactory>());
 		});
 		EnemyAccShot[] Shots() { return Object.FindObjectsOfType<EnemyAccShot>(true); }
 

@@ -16,14 +16,14 @@ public class PlayerTests {
 		PlayerPrefs.SetInt("played_tutorial", 1);
 		TestScene.Do("lift");
 		TestScene.ToStage();
-		((GameObject)TestScene.Get(MainFlow.instance, "objZoneHolder")).SetActive(false);
+		((GameObject)SceneKit.Get(MainFlow.instance, "objZoneHolder")).SetActive(false);
 	}
 
 	// One of stage 1's enemies at (x, y), held there as the zone sets a thrower's velocity; a thrown
 	// obstacle's opening dash still takes it 2.25 down.
 	static GameObject Place(string prefab, float x, float y) {
-		GameObject zones = ((GameObject[])TestScene.Get(ZoneHolder.instance, "pfbZones"))[0];
-		GameObject go = EnemyManager.InstantiateEnemy((GameObject)TestScene.Get(zones.GetComponent<Stage1_zone>(), prefab), new Vector2(x, y));
+		GameObject zones = ((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[0];
+		GameObject go = EnemyManager.InstantiateEnemy((GameObject)SceneKit.Get(zones.GetComponent<Stage1_zone>(), prefab), new Vector2(x, y));
 		FlyingObstacle fly = go.GetComponent<FlyingObstacle>();
 		if (fly != null) {
 			fly.enableRandomSpd = false;
@@ -34,11 +34,6 @@ public class PlayerTests {
 		return go;
 	}
 
-	static int Active<T>() where T : Component { return Object.FindObjectsOfType<T>().Length; }
-
-	static bool Playing(Animator a, string state) {
-		return a.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
-	}
 
 	#region The jobs
 	[Fact]
@@ -71,7 +66,7 @@ public class PlayerTests {
 		TestScene.Do("touch 360 400\nframes 20\ntap\nframes 60");
 		Assert.Equal(10, enemy.curHp);
 		Assert.Equal(1, PlayerProgressManager.cntShot);
-		Assert.Equal(0, Active<GetableExp>());
+		Assert.Equal(0, TestScenes.Count<GetableExp>());
 		TestScene.Do("tap\nframes 60\nlift");
 		Assert.True(enemy == null);
 		Assert.Equal(1, Object.FindObjectOfType<GetableExp>().vol);
@@ -94,17 +89,17 @@ public class PlayerTests {
 		// The railgun: its beam kills what is above.
 		GameObject far = Place("pfbEnemyFall", 0f, 8f);
 		TestScene.Do("frames 20\ntap\nframes 2");
-		Assert.Equal(1, Active<PlayerLaser>());
+		Assert.Equal(1, TestScenes.Count<PlayerLaser>());
 		TestScene.Do("frames 10");
 		Assert.True(far == null);
 		Assert.Equal(6, holder.curCombo);
 		Assert.Equal(PlayerShotGenerator.SpShot.Arc, PlayerShotGenerator.nextSp);
 
 		// The arc mine, once the beam is gone: it hits, arms and hits again.
-		TestScene.StepUntil(() => Active<PlayerLaser>() == 0, 60);
+		TestScene.StepUntil(() => TestScenes.Count<PlayerLaser>() == 0, 60);
 		GameObject near = Place("pfbEnemyFall", 0f, 4.25f);
 		TestScene.Do("frames 20\ntap");
-		TestScene.StepUntil(() => Active<ShotArcMine>() == 1, 2);
+		TestScene.StepUntil(() => TestScenes.Count<ShotArcMine>() == 1, 2);
 		TestScene.StepUntil(() => near == null, 60);
 		Assert.Equal(8, holder.curCombo);
 
@@ -136,9 +131,9 @@ public class PlayerTests {
 		TestScene.StepUntil(() => behind == null, 120);
 		Assert.Equal(4, holder.curCombo);
 		int shockWaves = 0;
-		TestScene.StepUntil(() => { shockWaves += Active<PlayerShockWave>() > 0 ? 1 : 0; return Active<FlyingMissile>() == 0; }, 600);
+		TestScene.StepUntil(() => { shockWaves += TestScenes.Count<PlayerShockWave>() > 0 ? 1 : 0; return TestScenes.Count<FlyingMissile>() == 0; }, 600);
 		Assert.True(shockWaves > 0);
-		Assert.Equal(2, (int)TestScene.Get(holder, "curExp"));
+		Assert.Equal(2, (int)SceneKit.Get(holder, "curExp"));
 		// Two sucked: the recharge is 4% ahead of the time.
 		Assert.InRange(holder.shieldRechargeRate - (Time.time - start) / holder.actualRechargeSec, 0.035f, 0.045f);
 	}
@@ -160,7 +155,7 @@ public class PlayerTests {
 		WallGenerator.CreateCorridor(null, 0.5f, 1f, 0f);
 		TestScene.StepUntil(() => !holder.hasShield, 300);
 		Assert.Equal(3, holder.curHp);
-		Slider bar = (Slider)TestScene.Get(Object.FindObjectOfType<PlayerLife>(), "shieldRecharge");
+		Slider bar = (Slider)SceneKit.Get(Object.FindObjectOfType<PlayerLife>(), "shieldRecharge");
 		TestScene.Step(60);
 		Assert.True(bar.gameObject.activeSelf);
 		Assert.InRange(bar.value, 0.04f, 0.05f);	// 0.9 s (a second less the hit-stop) of 19
@@ -174,7 +169,7 @@ public class PlayerTests {
 	public void DamageCostsHpWithHitStopAndInvulnerability_LivesShowOnTheHud_AtZeroTheShipDies() {
 		Begin();
 		GameManager.AddPlayerCombo(3);
-		Animator[] hearts = (Animator[])TestScene.Get(Object.FindObjectOfType<PlayerLife>(), "anmLife");
+		Animator[] hearts = (Animator[])SceneKit.Get(Object.FindObjectOfType<PlayerLife>(), "anmLife");
 		GdBlinkRenderer blink = GameManager.player.GetComponentInChildren<GdBlinkRenderer>();
 		// A fireball held on the ship: a hit, then one each time the invulnerability ends.
 		Place("pfbMightyBall", 0f, -3f);
@@ -183,15 +178,15 @@ public class PlayerTests {
 		Assert.Equal(0, holder.curCombo);
 		Assert.Equal(0f, Time.timeScale);	// the hit-stop
 		TestScene.Step(1);
-		Assert.True(Playing(hearts[2], "Life_heart_off"));
+		Assert.True(TestScene.Playing(hearts[2], "Life_heart_off"));
 		TestScene.Step(10);
 		Assert.True(blink.blink);
 		// The next after the 0.1 s hit-stop and 2 s of invulnerability.
 		int frames = 12 + TestScene.StepUntil(() => holder.curHp == 1, 300);
 		Assert.InRange(frames, 126, 128);
 		TestScene.Step(1);
-		Assert.True(Playing(hearts[0], "Life_heart_last"));
-		Assert.True(((GameObject)TestScene.Get(Object.FindObjectOfType<PlayerLife>(), "dangerFrame")).activeSelf);
+		Assert.True(TestScene.Playing(hearts[0], "Life_heart_last"));
+		Assert.True(((GameObject)SceneKit.Get(Object.FindObjectOfType<PlayerLife>(), "dangerFrame")).activeSelf);
 		TestScene.StepUntil(() => holder.curHp == 0, 300);
 		// The ship sinks and is gone, which ends MainFlow's stage loop (the game-over screen is the UI's).
 		TestScene.StepUntil(() => GameManager.player == null, 600);
@@ -203,12 +198,12 @@ public class PlayerTests {
 		new PlayerSkillCounterBomb().Apply();
 		// A gunner's bullet held on the ship: the hit throws the bomb up, it goes off on the first
 		// enemy and the blast takes them all.
-		GameObject gunner = (GameObject)TestScene.Get(((GameObject[])TestScene.Get(ZoneHolder.instance, "pfbZones"))[1].GetComponent<Stage2_zone>(), "pfbEnemyGunner");
-		GameObject shot = EnemyManager.InstantiateEnemyWithPool((GameObject)TestScene.Get(gunner.GetComponent<EnemyGunner>(), "pfbAccShot"), ship.position);
+		GameObject gunner = (GameObject)SceneKit.Get(((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[1].GetComponent<Stage2_zone>(), "pfbEnemyGunner");
+		GameObject shot = EnemyManager.InstantiateEnemyWithPool((GameObject)SceneKit.Get(gunner.GetComponent<EnemyGunner>(), "pfbAccShot"), ship.position);
 		GameObject[] enemies = { Place("pfbEnemyFall", 0f, 4.25f), Place("pfbEnemyFall", -3f, 4.25f), Place("pfbEnemyFall", 3f, 6f), shot };
-		TestScene.StepUntil(() => Active<Bomb>() > 0, 30);
+		TestScene.StepUntil(() => TestScenes.Count<Bomb>() > 0, 30);
 		Assert.Equal(2, holder.curHp);
-		TestScene.StepUntil(() => Active<PlayerBomb>() > 0, 60);
+		TestScene.StepUntil(() => TestScenes.Count<PlayerBomb>() > 0, 60);
 		Assert.InRange(Object.FindObjectOfType<PlayerBomb>().transform.position.y, 0.5f, 1.5f);
 		TestScene.Step(1);
 		Assert.True(GameManager.playerMuteki);
@@ -224,7 +219,7 @@ public class PlayerTests {
 		EnemyBody beside = Place("pfbEnemyFall", 0.9f, 4.25f).GetComponent<EnemyBody>();
 		Place("pfbEnemyFall", 0f, 0.25f);
 		TestScene.Do("touch 360 400\nframes 20\ntap\nlift");
-		TestScene.StepUntil(() => Active<PlayerNapalm>() > 0, 180);
+		TestScene.StepUntil(() => TestScenes.Count<PlayerNapalm>() > 0, 180);
 		TestScene.Step(40);
 		Assert.Equal(9, beside.curHp);
 	}
@@ -232,19 +227,19 @@ public class PlayerTests {
 	[Fact]
 	public void ExpPickupsAreDrawnInAndFillTheGauge_ALevelUpGivesASkillPointAndItsPlate() {
 		Begin();
-		Image gauge = (Image)TestScene.Get(Object.FindObjectOfType<UIPlayerLv>(), "imgGauge");
+		Image gauge = (Image)SceneKit.Get(Object.FindObjectOfType<UIPlayerLv>(), "imgGauge");
 		GetableExpGenerator.Create(new Vector2(0f, -1.5f), 30);
-		Assert.Equal(11, Active<GetableExp>());
-		TestScene.StepUntil(() => Active<GetableExp>() == 0, 300);
-		Assert.Equal(30, (int)TestScene.Get(holder, "curExp"));
+		Assert.Equal(11, TestScenes.Count<GetableExp>());
+		TestScene.StepUntil(() => TestScenes.Count<GetableExp>() == 0, 300);
+		Assert.Equal(30, (int)SceneKit.Get(holder, "curExp"));
 		TestScene.Step(1);
 		Assert.Equal(0.6f, gauge.fillAmount, 3);
 
 		GetableExpGenerator.Create(new Vector2(0f, -1.5f), 25);
-		TestScene.StepUntil(() => Active<GetableExp>() == 0, 300);
+		TestScene.StepUntil(() => TestScenes.Count<GetableExp>() == 0, 300);
 		Assert.Equal(2, holder.curLv);
 		Assert.Equal(1, GdSingleton<PlayerSkill>.instance.skillPoint);
-		Assert.Equal(5, (int)TestScene.Get(holder, "curExp"));
+		Assert.Equal(5, (int)SceneKit.Get(holder, "curExp"));
 		Assert.Equal(260, holder.maxExp);
 		Assert.NotNull(GameObject.Find("LvUpPlate(Clone)"));
 		// From there each level needs 130 a level and gives a point.

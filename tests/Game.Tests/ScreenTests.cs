@@ -54,7 +54,7 @@ public class ScreenTests {
 	[Fact]
 	public void QuitSavesWhatTheSceneSavesOnDestroy() {
 		ToStage1();
-		string key = (string)TestScene.Get(UnityEngine.Object.FindObjectOfType<UICurExp>(), "key");
+		string key = (string)SceneKit.Get(UnityEngine.Object.FindObjectOfType<UICurExp>(), "key");
 		TestScene.Do("press BtnExp");
 		Program.Quit();
 		PlayerPrefs.Reload();
@@ -97,7 +97,7 @@ public class ScreenTests {
 		TestScene.Do("press BtnShot\nframes 30\npress BtnShot");
 		TestScene.StepUntil(() => Shown("SkillRoot"), 120);
 		TestScene.Do("frames 60\npress Skill1\npress BtnOk");
-		PlayerSkillElement picked = ((PlayerSkillElement[])TestScene.Get(UIPlayerGetSkill.instance, "lotSkills"))[1];
+		PlayerSkillElement picked = ((PlayerSkillElement[])SceneKit.Get(UIPlayerGetSkill.instance, "lotSkills"))[1];
 		TestScene.StepUntil(() => TestScene.Pressable("BtnUpgExit"), 300);
 		TestScene.Do("press BtnUpgExit");
 		TestScene.StepUntil(() => StageManager.instance.zoneNo == 2, 300);
@@ -141,7 +141,7 @@ public class ScreenTests {
 		Assert.Equal(new[] { "Railgun", "Napalm", "Extra Life" }, names);
 		// The panel starts over on the goals of tier 2.
 		TestScene.StepUntil(() => Shown("EXIT/Btn_exit"), 900);
-		GameObject panel = (GameObject)TestScene.Get(UnityEngine.Object.FindObjectOfType<AchievementFlow>(), "goUi");
+		GameObject panel = (GameObject)SceneKit.Get(UnityEngine.Object.FindObjectOfType<AchievementFlow>(), "goUi");
 		Assert.Equal("Reach Shot LV 10", panel.transform.Find("Shot/check_01/Text").GetComponent<Text>().text);
 		TestScene.Do("press EXIT/Btn_exit");
 		TestScene.StepUntil(() => Shown("Btn_retry"), 300);
@@ -160,7 +160,7 @@ public class ScreenTests {
 	[Fact]
 	public void AllClearResultsTurnTheirPagesAndTitleGoesBack() {
 		ToStage1();
-		TestScene.Set(StageManager.instance, "_allStageCleared", true);
+		SceneKit.Set(StageManager.instance, "_allStageCleared", true);
 		ToGameOver();
 		Assert.True(Shown("AllClear_text") && !Shown("GameOver/text") && !Shown("Btn_retry") && Shown("Btn_title"));
 		Assert.Equal(": 1-1", Text("Zone/value"));
@@ -192,14 +192,15 @@ public class ScreenTests {
 	// An active object by its name or the end of its path.
 	static GameObject Find(string path) {
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == path || ScreenText.PathOf(t).EndsWith("/" + path)) return t.gameObject;
+			if (ScreenText.Named(t, path)) return t.gameObject;
 		return null;
 	}
 	static bool Shown(string path) { return Find(path) != null; }
 	static bool Playing(string path, string state) {
-		return Find(path)?.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
+		GameObject go = Find(path);
+		return go != null && TestScene.Playing(go.GetComponent<Animator>(), state);
 	}
 	static Button Button(string path) { return Find(path).GetComponent<Button>(); }
 	static string Text(string path) { return Find(path).GetComponent<Text>().text; }
-	static List<PlayerSkillElement> Pool(string list) { return (List<PlayerSkillElement>)TestScene.Get(PlayerSkill.instance, list); }
+	static List<PlayerSkillElement> Pool(string list) { return (List<PlayerSkillElement>)SceneKit.Get(PlayerSkill.instance, list); }
 }

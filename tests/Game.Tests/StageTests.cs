@@ -45,20 +45,20 @@ public class StageTests {
 		GameManager.AddPlayerCombo(5);
 		TestScene.Step(600);
 		Assert.Equal(0, GameManager.playerCombo);
-		Assert.True(((GameObject)TestScene.Get(GameManager.instance, "uiComboBonus")).activeSelf);
+		Assert.True(((GameObject)SceneKit.Get(GameManager.instance, "uiComboBonus")).activeSelf);
 	}
 
 	[Fact]
 	public void FinalBossLegGrowsANewEyeballAfterItsEyeballDiesMidLaser() {
 		Begin(4);
-		GameObject zone = ((GameObject[])TestScene.Get(ZoneHolder.instance, "pfbZones"))[3];
-		GameObject boss = EnemyManager.InstantiateEnemy((GameObject)TestScene.Get(zone.GetComponent<Stage4_zone>(), "pfbBoss"), new Vector2(0f, 8f));
+		GameObject zone = ((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[3];
+		GameObject boss = EnemyManager.InstantiateEnemy((GameObject)SceneKit.Get(zone.GetComponent<Stage4_zone>(), "pfbBoss"), new Vector2(0f, 8f));
 		Stage4Boss_leg[] legs = boss.GetComponentsInChildren<Stage4Boss_leg>();
 		Stage4Boss_leg shooting = null;
 		TestScene.StepUntil(() => (shooting = System.Array.Find(legs, l => l.eyeballShooting)) != null, 1200);
 		// Its eyeball is shot dead while the whip is paused for the laser, then the others.
 		foreach (Stage4Boss_leg leg in System.Array.FindAll(legs, l => l.hasEyeball).OrderBy(l => l != shooting))
-			((Component)TestScene.Get(leg, "eyeball")).GetComponent<EnemyBody>().Damage(100, DamageGiver.MainMissile, leg.eyeballPos);
+			((Component)SceneKit.Get(leg, "eyeball")).GetComponent<EnemyBody>().Damage(100, DamageGiver.MainMissile, leg.eyeballPos);
 		TestScene.StepUntil(() => shooting.canEyeballShooting, 900);
 	}
 

@@ -13,8 +13,7 @@ using Xunit;
 static class TestScene {
 	static TestScene() {
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs");
-		string[] layers = { "Player", "Wall", "Exp", "Enemy", "EnemyShot" };
-		for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
+		MainScene.Layers();
 		// An exception in the game's code fails the test, as it would stop the job.
 		Application.logMessageReceived += (message, stack, type) => {
 			if (type == LogType.Exception || type == LogType.Error) error = error ?? message + "\n" + stack;
@@ -29,12 +28,18 @@ static class TestScene {
 	}
 
 	// A new scene: every object of the last one is destroyed, and the scene is built by build.
-	public static void Load(Action build) {
+	public static void Load(Action build) { Load("Test", build); }
+	static void Load(string name, Action build) {
 		Time.timeScale = 1f;
-		SceneManager.RegisterScene("Test", build);
+		SceneManager.RegisterScene(name, build);
 		error = null;
-		SceneManager.LoadScene("Test");
+		SceneManager.LoadScene(name);
 		Check();
+	}
+
+	// Whether the Animator plays that state on its base layer.
+	public static bool Playing(Animator a, string state) {
+		return a.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer." + state);
 	}
 
 	// Frames go through the start, which gives the input device's state to each.
@@ -62,11 +67,7 @@ static class TestScene {
 		foreach (string flag in new[] { "retry", "gotoTitle" })
 			typeof(MainFlow).GetField(flag, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		StageManager.dbgStageNo = 0;
-		Time.timeScale = 1f;
-		error = null;
-		SceneManager.RegisterScene(MainScene.name, MainScene.Build);
-		SceneManager.LoadScene(MainScene.name);
-		Check();
+		Load(MainScene.name, MainScene.Build);
 	}
 
 	// Runs the start's commands, one a line.
@@ -95,11 +96,7 @@ static class TestScene {
 		return tutorial;
 	}
 
-	public static bool Pressable(string name) {
-		foreach (UnityEngine.UI.Button b in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())
-			if (b.gameObject.name == name && b.interactable && b.isActiveAndEnabled) return true;
-		return false;
-	}
+	public static bool Pressable(string name) { return Program.Pressable(name) != null; }
 
 	// Plays until done(): the ship follows the lowest enemy and shoots; the upgrade screen between
 	// zones is answered (points on Shot, the first new skill, Exit).
@@ -119,34 +116,4 @@ static class TestScene {
 		throw new Xunit.Sdk.XunitException("not done after " + max + " frames");
 	}
 	#endregion
-
-	public static GameObject Prefab(string name, params Type[] components) {
-		GameObject go = EngineLoop.MakePrefab(new GameObject(name));
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	public static GameObject Child(GameObject parent, string name, params Type[] components) {
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	// Sets a serialized field, as the scene data does.
-	public static T Set<T>(T target, string field, object value) {
-		for (Type t = target.GetType(); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return target; }
-		}
-		throw new ArgumentException(target.GetType().Name + " has no field " + field);
-	}
-
-	public static object Get(object target, string field) {
-		for (Type t = target.GetType(); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(target);
-		}
-		throw new ArgumentException(target.GetType().Name + " has no field " + field);
-	}
 }
