@@ -33,15 +33,17 @@ public class StageSceneBosses {
 		GameObject go = SceneKit.Prefab("Stage3Boss", typeof(Stage3Boss));
 		AudioClip seExplosion = SceneKit.Clip("se_boss_explosion");
 
-		// The centre holds the sides on two joints, right then left.
-		GameObject center = SceneKit.Obj("Center", go, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(DistanceJoint2D), typeof(DistanceJoint2D), typeof(Stage3Boss_Center));
-		center.GetComponent<Rigidbody2D>().isKinematic = true;
+		// The centre hangs below, between the sides, on two joints connected to them, right then left.
+		GameObject center = StageScene.Child("Center", go, 0f, -1.5f, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(DistanceJoint2D), typeof(DistanceJoint2D), typeof(Stage3Boss_Center));
+		DistanceJoint2D[] joints = center.GetComponents<DistanceJoint2D>();
 		SceneKit.Set(center.GetComponent<Stage3Boss_Center>(), "pfbShot", e.shot, "seShot", SceneKit.Clip("se_big_shot"));
 
 		Stage3Boss_Side[] sides = new Stage3Boss_Side[2];
 		Material chainMat = SceneKit.Material("Chain");
 		for (int i = 0; i < 2; i++) {
-			GameObject side = StageScene.Child(i == 0 ? "Left" : "Right", go, i == 0 ? -2.5f : 2.5f, 0f, typeof(Stage3Boss_Side));
+			GameObject side = StageScene.Child(i == 0 ? "Left" : "Right", go, i == 0 ? -2.5f : 2.5f, 0f, typeof(Rigidbody2D), typeof(Stage3Boss_Side));
+			side.GetComponent<Rigidbody2D>().isKinematic = true;
+			joints[1 - i].connectedBody = side.GetComponent<Rigidbody2D>();
 			// Its LoopDead sinks it and removes it.
 			side.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
 			SceneKit.Set(StageScene.MakeEnemy(side, 150, MissileHitResult.Hit), "autoDestroy", false);
@@ -50,15 +52,18 @@ public class StageSceneBosses {
 			sides[i] = SceneKit.Set(side.GetComponent<Stage3Boss_Side>(), "sklAnim", StageScene.Skeleton(side), "chain", chain);
 		}
 
-		GameObject effector = SceneKit.Obj("Effector", go, typeof(AreaEffector2D), typeof(BoxCollider2D), typeof(Stage3Boss_Effector));
+		// A column under the remaining side, down past the fallen blade, that pushes the centre's parts on.
+		GameObject effector = StageScene.Child("Effector", go, 0f, -5f, typeof(AreaEffector2D), typeof(BoxCollider2D), typeof(Stage3Boss_Effector));
+		effector.GetComponent<AreaEffector2D>().forceMagnitude = 0.5f;
+		effector.GetComponent<BoxCollider2D>().size = new Vector2(1f, 10f);
 		effector.GetComponent<BoxCollider2D>().isTrigger = true;
 		effector.GetComponent<BoxCollider2D>().usedByEffector = true;
 		SceneKit.Set(effector.GetComponent<Stage3Boss_Effector>(), "rbCenter", center.GetComponent<Rigidbody2D>(), "boss", go.GetComponent<Stage3Boss>(),
 			"seSwing", SceneKit.Clip("se_swing"));
 		effector.SetActive(false);
 
-		// The blade drops to the bottom with the cannon on it.
-		GameObject blade = StageScene.Child("Blade", go, 0f, -1f, typeof(BoxCollider2D), typeof(Stage3Boss_Blade));
+		// The blade hangs from the centre and drops to the bottom with the cannon on it.
+		GameObject blade = StageScene.Child("Blade", center, 0f, 0f, typeof(BoxCollider2D), typeof(Stage3Boss_Blade));
 		blade.GetComponent<BoxCollider2D>().size = new Vector2(3f, 0.5f);
 		MakeHarmful(blade);
 		SceneKit.Set(blade.GetComponent<Stage3Boss_Blade>(), "audioSource", StageScene.Audio(blade), "seChainDrop1st", SceneKit.Clip("se_chain_drop1"),

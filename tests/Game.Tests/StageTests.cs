@@ -49,6 +49,28 @@ public class StageTests {
 	}
 
 	[Fact]
+	public void Stage3BossCentreSwingsOnTheRemainingSideAfterTheOtherFalls() {
+		Begin(3);
+		GameObject zone = ((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[2];
+		GameObject boss = EnemyManager.InstantiateEnemy((GameObject)SceneKit.Get(zone.GetComponent<Stage3_zone>(), "pfbBoss"), ObjectGenerator.instance.transform.position);
+		Transform center = boss.transform.Find("Center"), left = boss.transform.Find("Left"), right = boss.transform.Find("Right");
+		for (int i = 0; i < 300; i++) {
+			TestScene.Step(1);
+			Assert.InRange(center.position.x, left.position.x, right.position.x);
+		}
+		left.GetComponent<EnemyBody>().Damage(1000, DamageGiver.MainMissile, left.position);
+		object swing = SceneKit.Get(boss.GetComponentInChildren<Stage3Boss_Effector>(true), "seSwing");
+		bool past = false, back = false, sound = false;
+		TestScene.StepUntil(() => {
+			float dx = center.position.x - right.position.x;
+			past |= dx > 1f;
+			back |= past && dx < -1f;
+			sound |= ((System.Collections.IList)SceneKit.Get(SoundPlayer.instance, "listReq")).Cast<object>().Any(r => SceneKit.Get(r, "clip") == swing);
+			return past && back && sound;
+		}, 300);
+	}
+
+	[Fact]
 	public void FinalBossLegGrowsANewEyeballAfterItsEyeballDiesMidLaser() {
 		Begin(4);
 		GameObject zone = ((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[3];
