@@ -42,8 +42,9 @@ public class StageSceneBosses {
 		Material chainMat = SceneKit.Material("Chain");
 		for (int i = 0; i < 2; i++) {
 			GameObject side = StageScene.Child(i == 0 ? "Left" : "Right", go, i == 0 ? -2.5f : 2.5f, 0f, typeof(Rigidbody2D), typeof(Stage3Boss_Side));
-			side.GetComponent<Rigidbody2D>().isKinematic = true;
-			joints[1 - i].connectedBody = side.GetComponent<Rigidbody2D>();
+			Rigidbody2D body = side.GetComponent<Rigidbody2D>();
+			body.isKinematic = true;
+			joints[1 - i].connectedBody = body;
 			// Its LoopDead sinks it and removes it.
 			side.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
 			SceneKit.Set(StageScene.MakeEnemy(side, 150, MissileHitResult.Hit), "autoDestroy", false);
@@ -55,9 +56,10 @@ public class StageSceneBosses {
 		// A column under the remaining side, down past the fallen blade, that pushes the centre's parts on.
 		GameObject effector = StageScene.Child("Effector", go, 0f, -5f, typeof(AreaEffector2D), typeof(BoxCollider2D), typeof(Stage3Boss_Effector));
 		effector.GetComponent<AreaEffector2D>().forceMagnitude = 0.5f;
-		effector.GetComponent<BoxCollider2D>().size = new Vector2(1f, 10f);
-		effector.GetComponent<BoxCollider2D>().isTrigger = true;
-		effector.GetComponent<BoxCollider2D>().usedByEffector = true;
+		BoxCollider2D zone = effector.GetComponent<BoxCollider2D>();
+		zone.size = new Vector2(1f, 10f);
+		zone.isTrigger = true;
+		zone.usedByEffector = true;
 		SceneKit.Set(effector.GetComponent<Stage3Boss_Effector>(), "rbCenter", center.GetComponent<Rigidbody2D>(), "boss", go.GetComponent<Stage3Boss>(),
 			"seSwing", SceneKit.Clip("se_swing"));
 		effector.SetActive(false);
