@@ -225,7 +225,7 @@ public class AsteroidWall : GdMonoBehaviour
 
 
 	/// <summary>
-	/// minDeg and maxDeg are passed in, but the angle drawn is always between 10 and 80 degrees.
+	/// The angle is drawn between minDeg and maxDeg.
 	/// </summary>
 	private Vector2 CreateDir(float leftright, float minDeg, float maxDeg)
 	{
@@ -233,7 +233,7 @@ public class AsteroidWall : GdMonoBehaviour
         leftright = Mathf.Sign(leftright);
 
 		Vector2 dir = Vector2.right * leftright;
-		float deg = rnd.Range(10f, 80f);
+		float deg = rnd.Range(minDeg, maxDeg);
 		// Negating the angle for leftward travel keeps both directions pointing up: 30 degrees
 		// gives (0.866, 0.5) or (-0.866, 0.5).
 		if(leftright < 0)

@@ -139,6 +139,7 @@ public class Boss : GdMonoBehaviour
 
 	IEnumerator Dead()
 	{
+		asSuck.Stop();
 		BgmPlayer.PlayJingleBeatBoss();
 		GetableExpGenerator.canGen = true;
 

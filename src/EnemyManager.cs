@@ -40,10 +40,14 @@ public class EnemyManager : GdSingleton<EnemyManager>
 
 	/// <summary>
 	/// Expects every tracked object to carry an EnemyBody; true if any can be targeted by missiles.
+	/// Destroyed ones not yet pruned by Update are skipped.
 	/// </summary>
 	public static bool isExistEnemy {
 		get {
 			for (int i = 0; i < GdSingleton<EnemyManager>.instance.listEnemy.Count; ++i) {
+				if (GdSingleton<EnemyManager>.instance.listEnemy[i] == null) {
+					continue;
+				}
 				EnemyBody eb = GdSingleton<EnemyManager>.instance.listEnemy[i].GetComponent<EnemyBody>();
 				if (eb.canBeHitByMissile) {
 					return true;

@@ -15,7 +15,7 @@ public class EnemyMeteor : GdMonoBehaviour
 		velocity = Vector2.up*-spd*rate;
 	}
 
-	void Start()
+	void Awake()
 	{
 		SetSpeedRate (1f);
 	}

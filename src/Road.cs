@@ -233,11 +233,13 @@ public class Road : GdMonoBehaviour {
 		// The target length grows with the scroll-speed rate, so faster runs get a longer course.
 		var len = length * GameParam.scrollSpeedRate;
 		// Can overshoot len by up to one block, and actLen includes the entrance. If the filter
-		// leaves nothing, CreateBlock returns null and actLen stops growing.
+		// leaves nothing, the road ends short of len.
 		while(actLen < len) {
 			var list = FilterByLimitCenter(orgList);
 
-			CreateBlock(list);
+			if(CreateBlock(list) == null) {
+				break;
+			}
 			yield return null;
 		}
 	}

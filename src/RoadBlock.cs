@@ -44,6 +44,14 @@ public class RoadBlock : GdMonoBehaviour {
 		ct = transform;
 	}
 
+	// The walls' meshes go with the block; a prefab has no walls.
+	void OnDestroy() {
+		if(wallL != null) {
+			wallL.Destroy();
+			wallR.Destroy();
+		}
+	}
+
 	/// <summary>
 	/// Walls are enabled only while the block overlaps the y range ±7, including when it spans that
 	/// whole range.
@@ -255,9 +263,11 @@ public class RoadBlock : GdMonoBehaviour {
 
 		if(pointsL != null) {
 			pointsL[pointsL.Length - 1].y = this.length;
+			edgeL.points = pointsL;
 		}
 		if(pointsR != null) {
 			pointsR[pointsR.Length - 1].y = this.length;
+			edgeR.points = pointsR;
 		}
 	}
 

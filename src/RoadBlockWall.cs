@@ -25,6 +25,8 @@ public class RoadBlockWall {
 	public void Destroy() {
 		Object.Destroy(go);
 		Object.Destroy(goLine);
+		Object.Destroy(mesh);
+		Object.Destroy(lineMesh);
 
 		go = null;
 		goLine = null;

@@ -241,12 +241,12 @@ public class Stage4Boss : GdMonoBehaviour {
 	}
 
 	/// <summary>
-	/// When the count reaches zero the shield drops. The count relies on every spawn and death
-	/// event being raised exactly once per eyeball.
+	/// When the count reaches zero in the first phase the shield drops. The count relies on every
+	/// spawn and death event being raised exactly once per eyeball.
 	/// </summary>
 	void OnEyeballDead() {
 		curNumEyeballs--;
-		if (curNumEyeballs <= 0) {
+		if (curNumEyeballs <= 0 && !this.rage) {
 			this.loopNoEyeballs.Start(LoopNoEyeballs()); 
 		}
 	}

@@ -112,6 +112,8 @@ public class Stage4Boss_eyeball : GdMonoBehaviour {
 			curDeg += def * coef * Time.deltaTime;
 			goLaser.transform.eulerAngles = Vector3.forward * curDeg;
 		}
+		// Then, as for a fixed shot, waits for the laser to go and tells the listeners.
+		yield return LoopFixRotation(goLaser);
 	}
 
 	private IEnumerator LoopLookAtPlayer() {

@@ -16,6 +16,7 @@ public class WhipJoint : GdMonoBehaviour {
 	private SpriteRenderer spr;
 
 	private float defLocalX;
+	private bool swaying;
 
 	private GdCoroutine whipMove = new GdCoroutine();
 	private GdCoroutine whipDelay = new GdCoroutine();
@@ -53,18 +54,22 @@ public class WhipJoint : GdMonoBehaviour {
 	}
 
 	public void StartWhipMove() {
-		// A running sway is not restarted, so repeated rebirth reports do not reset the phase.
-		if(whipMove.ended) {
+		// A running sway is not restarted, so repeated rebirth reports do not reset the phase; a
+		// rebirth still in its last step is replaced.
+		if(!swaying) {
+			swaying = true;
 			whipMove.Start(WhipMove());
 		}
 	}
 
 	public void Explode() {
 		// Replaces any sway or rebirth in progress.
+		swaying = false;
 		whipMove.Start(WhipExplode());
 	}
 
 	public void Rebirth() {
+		swaying = false;
 		whipMove.Start(WhipRebirth());
 	}
 

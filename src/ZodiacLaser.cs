@@ -98,6 +98,10 @@ public class ZodiacLaser : GdMonoBehaviour {
 		matIdxLoop.Update();
 	}
 
+	private void OnDestroy() {
+		Destroy(mesh);
+	}
+
 	private IEnumerator MatIdxLoop() {
 		while(true) {
 			yield return matWaitSec * UnityEngine.Random.value;

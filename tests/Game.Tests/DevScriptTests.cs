@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestScenes;
@@ -13,18 +14,47 @@ public class DevScriptTests {
 		Road road = Find<Road>();
 		var blocks = (System.Collections.Generic.List<RoadBlock>)SceneKit.Get(road, "blocks");
 		RoadBlock first = blocks[0];
+		Mesh wall = first.GetComponentInChildren<MeshFilter>().sharedMesh;
 		Assert.True(blocks.Count > 2);
 		TestScene.Do("key Space\nframes 10");
-		Assert.True(first == null);
+		Assert.True(first == null && wall == null);	// the old walls' meshes go too
 		Assert.True(blocks.Count > 2 && blocks[0] != null);
+	}
+
+	// The only block slants 6 to the right, past the limit of 2.5 from the centre: the road ends at
+	// its exit. The entrance's right edge is longer than its left: both walls end at its length.
+	[Fact]
+	public void ARoadWithNoBlockInTheLimitEndsAndWallsEndAtTheBlockLength() {
+		TestScene.Load(TestScenes.CreateBlock);
+		TestScene.Step(1);
+		Road road = Find<Road>();
+		SceneKit.Set(road, "pfbBlocks", new[] { Block("Steep", 6f, 8f, 8f) }, "pfbEntranceBlocks", new[] { Block("Uneven", 0f, 6f, 9f) });
+		TestScene.Do("key Space\nframes 10");
+		var blocks = (System.Collections.Generic.List<RoadBlock>)SceneKit.Get(road, "blocks");
+		Assert.Equal(new[] { "Uneven", "Exit" }, blocks.ConvertAll(b => b.name));
+		foreach (PolygonCollider2D wall in blocks[0].GetComponentsInChildren<PolygonCollider2D>())
+			Assert.Equal(6f, wall.GetPath(0).Max(p => p.y));
+	}
+
+	static GameObject Block(string name, float shift, float lengthL, float lengthR) {
+		GameObject go = SceneKit.Prefab(name, typeof(RoadBlock));
+		go.AddComponent<EdgeCollider2D>().points = new[] { new Vector2(-2.5f, 0f), new Vector2(-2.5f + shift, lengthL) };
+		go.AddComponent<EdgeCollider2D>().points = new[] { new Vector2(2.5f, 0f), new Vector2(2.5f + shift, lengthR) };
+		return go;
 	}
 
 	[Fact]
 	public void SpaceBuildsAnAsteroidWallAgain() {
 		TestScene.Load(TestScenes.CreateAsteroid);
+		GameObject pfb = (GameObject)SceneKit.Get(Find<TestCreateAsteroid>(), "pfbAsteroidWall");
+		SceneKit.Set(pfb.GetComponent<AsteroidWall>(), "useSpecifiedSeed", true, "seed", 6);
 		TestScene.Do("key Space\nframes 30");
 		AsteroidWall wall = Find<AsteroidWall>();
 		Assert.True(Count<Asteroid>() > 5);
+		// The second asteroid lies from the first at an angle in zone 0's slope range.
+		var list = (System.Collections.Generic.List<Asteroid>)SceneKit.Get(wall, "listAsteroid");
+		Vector2 d = list[1].transform.position - list[0].transform.position;
+		Assert.InRange(Mathf.Atan2(d.y, Mathf.Abs(d.x)) * Mathf.Rad2Deg, 14.99f, 60.01f);
 		TestScene.Do("key Space\nframes 30");
 		Assert.True(wall == null);
 		Assert.True(Find<AsteroidWall>().GetComponentsInChildren<Asteroid>().Length > 5);
@@ -74,6 +104,11 @@ public class DevScriptTests {
 		EnemyMeteor meteor = Find<EnemyMeteor>();
 		Assert.True(Mathf.Abs(meteor.transform.position.x) <= 2f && meteor.transform.position.y > 6f);
 		TestScene.StepUntil(() => meteor == null, 300);
+		// A speed rate set at once holds from the first frame: rate 3 of 2/s falls 0.1 a frame.
+		GameObject pfb = (GameObject)SceneKit.Get(Find<SpawnMeteor>(), "pfbMeteor");
+		GdMonoBehaviour.InstantiateGameObject(pfb, Vector3.zero).GetComponent<EnemyMeteor>().SetSpeedRate(3f);
+		TestScene.Step(1);
+		Assert.InRange(-Find<EnemyMeteor>().transform.position.y, 0.09f, 0.11f);
 	}
 
 	[Fact]

@@ -70,18 +70,57 @@ public class StageTests {
 		}, 300);
 	}
 
-	[Fact]
-	public void FinalBossLegGrowsANewEyeballAfterItsEyeballDiesMidLaser() {
+	static GameObject FinalBoss() {
 		Begin(4);
 		GameObject zone = ((GameObject[])SceneKit.Get(ZoneHolder.instance, "pfbZones"))[3];
-		GameObject boss = EnemyManager.InstantiateEnemy((GameObject)SceneKit.Get(zone.GetComponent<Stage4_zone>(), "pfbBoss"), new Vector2(0f, 8f));
+		return EnemyManager.InstantiateEnemy((GameObject)SceneKit.Get(zone.GetComponent<Stage4_zone>(), "pfbBoss"), new Vector2(0f, 8f));
+	}
+
+	static void KillEyeball(Stage4Boss_leg leg) {
+		((Component)SceneKit.Get(leg, "eyeball")).GetComponent<EnemyBody>().Damage(100, DamageGiver.MainMissile, leg.eyeballPos);
+	}
+
+	[Fact]
+	public void FinalBossLegGrowsANewEyeballAfterItsEyeballDiesMidLaser() {
+		GameObject boss = FinalBoss();
 		Stage4Boss_leg[] legs = boss.GetComponentsInChildren<Stage4Boss_leg>();
 		Stage4Boss_leg shooting = null;
 		TestScene.StepUntil(() => (shooting = System.Array.Find(legs, l => l.eyeballShooting)) != null, 1200);
 		// Its eyeball is shot dead while the whip is paused for the laser, then the others.
 		foreach (Stage4Boss_leg leg in System.Array.FindAll(legs, l => l.hasEyeball).OrderBy(l => l != shooting))
-			((Component)SceneKit.Get(leg, "eyeball")).GetComponent<EnemyBody>().Damage(100, DamageGiver.MainMissile, leg.eyeballPos);
+			KillEyeball(leg);
 		TestScene.StepUntil(() => shooting.canEyeballShooting, 900);
+	}
+
+	// An aimed eye laser, once gone, lets its whip sway again.
+	[Fact]
+	public void FinalBossWhipMovesAgainAfterAnAimedEyeLaser() {
+		Stage4Boss_leg[] legs = FinalBoss().GetComponentsInChildren<Stage4Boss_leg>();
+		Stage4Boss_leg leg = null;
+		TestScene.StepUntil(() => (leg = System.Array.Find(legs, l => l.canEyeballShooting)) != null, 1200);
+		leg.ShootToPlayer(true);
+		GdCoroutine sway = (GdCoroutine)SceneKit.Get(SceneKit.Get(SceneKit.Get(leg, "whipBase"), "root"), "whipMove");
+		TestScene.StepUntil(() => !leg.eyeballShooting, 1200);
+		TestScene.StepUntil(() => !sway.paused, 60);
+	}
+
+	// After the first defeat, the eyeballs regrown at 80% dying bring back no shield window.
+	[Fact]
+	public void FinalBossSecondPhaseHasNoShieldWindowWhenItsNewEyeballsDie() {
+		GameObject go = FinalBoss();
+		Stage4Boss boss = go.GetComponent<Stage4Boss>();
+		Stage4Boss_leg[] legs = go.GetComponentsInChildren<Stage4Boss_leg>();
+		void KillEyeballs(int grown) {
+			TestScene.StepUntil(() => (int)SceneKit.Get(boss, "curNumEyeballs") == grown, 1200);
+			foreach (Stage4Boss_leg l in System.Array.FindAll(legs, l => l.hasEyeball)) KillEyeball(l);
+		}
+		KillEyeballs(6);
+		go.GetComponent<EnemyBody>().Damage(200, DamageGiver.MainMissile, go.transform.position);
+		TestScene.StepUntil(() => ((GameObject)SceneKit.Get(boss, "refEye")).activeSelf, 600);
+		go.GetComponent<EnemyBody>().Damage(80, DamageGiver.MainMissile, go.transform.position);
+		KillEyeballs(2);
+		TestScene.Step(2);
+		Assert.True(((GdCoroutine)SceneKit.Get(boss, "loopNoEyeballs")).ended);
 	}
 
 	[Fact]
@@ -94,6 +133,20 @@ public class StageTests {
 		Assert.True(TestScene.Pressable("Button"));	// a tap shows the exit button
 		TestScene.Do("press Button");
 		TestScene.StepUntil(() => Object.FindObjectOfType<GameOverFlow>() != null, 300);
+	}
+
+	// An enemy destroyed at the end of a frame no longer counts as a target before the manager prunes it.
+	[Fact]
+	public void ADestroyedEnemyIsNoLongerATarget() {
+		TestScene.Load(() => new GameObject("EnemyManager", typeof(EnemyManager)));
+		GameObject pfb = SceneKit.Prefab("Enemy", typeof(CircleCollider2D), typeof(EnemyBody));
+		SceneKit.Set(pfb.GetComponent<EnemyBody>(), "hitByMissile", true);
+		GameObject enemy = EnemyManager.InstantiateEnemy(pfb, Vector2.zero);
+		TestScene.Step(1);
+		Assert.True(EnemyManager.isExistEnemy);
+		Object.Destroy(enemy);
+		TestScene.Step(1);
+		Assert.False(EnemyManager.isExistEnemy);
 	}
 
 	[Fact]
