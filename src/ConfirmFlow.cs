@@ -61,6 +61,9 @@ public class ConfirmFlow : GdMonoBehaviour {
         break;
       }
     }
+    // Presses during the out animation do nothing.
+    btnYes.onClick.RemoveAllListeners();
+    btnNo.onClick.RemoveAllListeners();
 
     SoundPlayer.Play(seOut);
     anim.Play("Confirm_Out");

@@ -40,6 +40,9 @@ public class ConfirmFlowTests {
 
 		EventSystem.Click(ui.transform.Find("Btn_yes").gameObject);
 		Assert.Equal(1, yes);
+		TestScene.Step(5);
+		EventSystem.Click(ui.transform.Find("Btn_yes").gameObject);
+		Assert.Equal(1, yes);	// pressed again during the out animation: no second yes
 		TestScene.StepUntil(() => flow.ended, 60);
 		Assert.True(ui == null);
 	}
