@@ -195,7 +195,7 @@ public class UIHoleWipe : GdSingleton<UIHoleWipe> {
 		SetHoleScale(this.holeScale);
 
 		// 穴が画面から消える
-		yield return LoopFade(maxHoleScale, 0, 1.0f);
+		yield return LoopFade(this.holeScale, 0, 1.0f);
 	}
 
 	//

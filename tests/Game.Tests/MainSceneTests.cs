@@ -29,6 +29,23 @@ public class MainSceneTests {
 		TestScene.StepUntil(() => Camera.main.transform.position == at, 60);
 	}
 
+	// The hole wipe closes from the hole it began, shrinking to nothing.
+	[Fact]
+	public void HoleWipeClosesFromTheBegunHole() {
+		TestScene.LoadMain(false);
+		foreach (string spr in new[] { "sprHole", "sprTop", "sprBottom", "sprLeft", "sprRight" })
+			SceneKit.Set(UIHoleWipe.instance, spr, SceneKit.Obj(spr, UIHoleWipe.instance.gameObject, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
+		Transform hole = UIHoleWipe.instance.transform.Find("sprHole");
+		UIHoleWipe.BeginHole(Vector2.zero);
+		TestScene.StepUntil(() => UIHoleWipe.ended, 60);
+		Assert.Equal(2f, hole.localScale.x);
+		UIHoleWipe.CloseHole(Vector2.zero);
+		TestScene.Step();
+		Assert.True(hole.localScale.x < 2f);
+		TestScene.StepUntil(() => UIHoleWipe.ended, 90);
+		Assert.Equal(0f, hole.localScale.x);
+	}
+
 	static void AssertInControl() {
 		Assert.True(GameManager.player.gameObject.activeInHierarchy);
 		Assert.True(MMInput.enableControlPlayer);
