@@ -105,8 +105,7 @@ public class UIFader : MonoBehaviour {
 	public void Fade( float sec = defSec ) {
 		this.type = Type.Fade;
 
-		// A duration of zero or less skips the animation and sets alpha at once. The coroutine is
-		// not started, so ended keeps whatever state it had before.
+		// A duration of zero or less stops a running fade and sets alpha at once.
 		if( sec > 0f ) {
 			this.fadeSec = sec;
 			this.curSec = sec;
@@ -114,6 +113,7 @@ public class UIFader : MonoBehaviour {
 			this.corFade.Start(UpdateFade());
 		}
 		else {
+			this.corFade.Stop();
 			// アルファ不透過にする
 			Color c = this.imgFade.color;
 			c.a = 1f;
@@ -135,6 +135,7 @@ public class UIFader : MonoBehaviour {
 			this.corFade.Start(UpdateFade());
 		}
 		else {
+			this.corFade.Stop();
 			// アルファ透過にする
 			Color c = this.imgFade.color;
 			c.a = 0f;
