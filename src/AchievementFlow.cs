@@ -204,6 +204,7 @@ public class AchievementFlow : GdMonoBehaviour {
             SoundPlayer.Play(seClose);
             animRoot.Play("Achievement_Root_Out");
             yield return GdUtil.WaitEndOfAnim(animRoot);
+            Destroy(goUi);
 
             MMUnlockManager.instance.ConvertThisTimeToAlready();
 
