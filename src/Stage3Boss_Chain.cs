@@ -73,4 +73,8 @@ public class Stage3Boss_Chain : GdMonoBehaviour {
 		mesh.vertices = v3s;
 	}
 
+	void OnDestroy() {
+		Destroy(mesh);
+	}
+
 }
