@@ -51,12 +51,12 @@ public class GetableExp : GdPoolObject
     }
 
     /// <summary>
-    /// Resets the state for reuse from the pool. boundNum is not restored here, so a reused pickup
-    /// keeps the bounce count it had left.
+    /// Resets the state for reuse from the pool, the bounce count included.
     /// </summary>
     public override void ReuseObject()
     {
         _vol = 0;
+        boundNum = defBoundNum;
         canSuck = false;
         suck = false;
         suckSpd = 0;
@@ -81,12 +81,14 @@ public class GetableExp : GdPoolObject
         colSize = col.size;
 
         rb = GetComponent<Rigidbody2D>();
+        defBoundNum = boundNum;
     }
 
     bool canSuck = false; // 吸収可能
     bool suck = false; // 吸収中
     float suckSpd; // 吸収速度
     float curBoundSpd;
+    int defBoundNum;
     Vector2 vel; // 速度
     Vector2 colSize;
     float spd; // 速さ

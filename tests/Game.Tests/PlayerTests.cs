@@ -248,6 +248,20 @@ public class PlayerTests {
 		Assert.Equal(2, GdSingleton<PlayerSkill>.instance.skillPoint);
 		Assert.Equal(390, holder.maxExp);
 	}
+
+	[Fact]
+	public void ExpPickupsOutOfReachBounceTwiceBlinkingOnTheLast_AlsoWhenThePoolGivesThemOutAgain() {
+		Begin();
+		TestScene.Do("touch 360 400\nmove 700 400\nframes 60\nlift");	// the ship aside
+		GetableExpGenerator.Create(new Vector2(-4f, -5f), 1, 1);
+		GetableExp exp = Object.FindObjectOfType<GetableExp>();
+		GdBlinkRenderer blink = exp.GetComponent<GdBlinkRenderer>();
+		TestScene.StepUntil(() => blink.blink, 300);
+		exp.DestroyObject();	// taken in, as the ship takes it
+		GetableExpGenerator.Create(new Vector2(-4f, -5f), 1, 1);
+		Assert.True(exp.gameObject.activeSelf);
+		TestScene.StepUntil(() => blink.blink, 300);
+	}
 	#endregion
 
 	#region The rules
