@@ -65,8 +65,8 @@ public class PlayerDamage : GdMonoBehaviour {
     }
 
     private void Update() {
-        // Return key forces a wall hit every time it is pressed, even during invulnerability.
-        if (Input.GetKeyDown(KeyCode.Return)) {
+        // Return key forces a wall hit, when a wall could hit (hits on and not invulnerable).
+        if (enableHit && !muteki && Input.GetKeyDown(KeyCode.Return)) {
             Damage(DamageSource.Wall);
         }
     }

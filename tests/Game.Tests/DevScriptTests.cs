@@ -167,6 +167,11 @@ public class DevScriptTests {
 		TestScene.Do("key Return\nframes 30");
 		Assert.Equal(PlayerDamage.DamageSource.Wall, source);
 		Assert.Equal(hp - 1, ship.curHp);
+		// None while invulnerable after the hit, nor with hits off (a bomb, death).
+		TestScene.Do("key Return\nframes 120");
+		GameManager.playerMuteki = true;
+		TestScene.Do("key Return");
+		Assert.Equal(hp - 1, ship.curHp);
 	}
 
 	[Fact]
