@@ -134,9 +134,9 @@ public class FlyingMissile : GdPoolObject {
 	// 
 	public override void ReuseObject() {
 
-		// Subscribers from the previous use are dropped. eventOnMiss is not cleared here; Misfire
-		// clears it only after it fires.
+		// Subscribers from the previous use are dropped.
 		eventOnDestroyEnemy = null;
+		eventOnMiss = null;
 
 
 		// ミサイル情報をリセット

@@ -139,6 +139,25 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void AMissileThatThePoolGivesOutAgainStartsAfresh() {
+		Begin();
+		GameManager.playerMuteki = true;
+		// Its first use is watched for a miss (as MissileHitChecker watches) and hits.
+		Place("pfbEnemyFall", 0f, 4.25f);
+		TestScene.Do("touch 360 400\nframes 20\ntap\nframes 2");
+		FlyingMissile m = Object.FindObjectOfType<FlyingMissile>();
+		int misses = 0;
+		m.eventOnMiss += () => misses++;
+		TestScene.StepUntil(() => !m.gameObject.activeSelf, 60);
+		// The next volley takes it again: glancing off a fireball, it tells no old watcher.
+		Place("pfbMightyBall", 0f, 5f);
+		TestScene.Do("tap\nframes 2");
+		Assert.True(m.gameObject.activeSelf);
+		TestScene.Do("frames 60\nlift");
+		Assert.Equal(0, misses);
+	}
+
+	[Fact]
 	public void ShieldTakesAHitAndRecharges_BumperTakesOneWallHit() {
 		Begin();
 		GdSingleton<PlayerSkill>.instance.AddLv(PlayerSkill.SkillType.Shield, 1);
