@@ -166,6 +166,8 @@ public class FlyingMissile : GdPoolObject {
 		sucked = false;
 		boost = false;
 		rapier = false;
+		homing = false;
+		ResetHomingTarget();
 
 		// フレア再表示
 		effFlare.SetActive( true );

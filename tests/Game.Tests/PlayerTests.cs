@@ -142,14 +142,23 @@ public class PlayerTests {
 	public void AMissileThatThePoolGivesOutAgainStartsAfresh() {
 		Begin();
 		GameManager.playerMuteki = true;
-		// Its first use is watched for a miss (as MissileHitChecker watches) and hits.
+		// Its first use homes (with the inspector's homing values), is watched for a miss (as
+		// MissileHitChecker watches) and hits.
 		Place("pfbEnemyFall", 0f, 4.25f);
 		TestScene.Do("touch 360 400\nframes 20\ntap\nframes 2");
 		FlyingMissile m = Object.FindObjectOfType<FlyingMissile>();
+		SceneKit.Set(m, "homingRange", new Vector2(4f, 10f), "maxHomingRate", 1f, "addHomingRate", 10f);
+		m.StartHoming();
 		int misses = 0;
 		m.eventOnMiss += () => misses++;
 		TestScene.StepUntil(() => !m.gameObject.activeSelf, 60);
-		// The next volley takes it again: glancing off a fireball, it tells no old watcher.
+		// The next volley takes it again as a plain shot: it flies straight past an enemy beside its way.
+		GameObject beside = Place("pfbEnemyFall", 1.5f, 3f);
+		TestScene.Do("tap\nframes 2");
+		Assert.True(m.gameObject.activeSelf);
+		TestScene.StepUntil(() => !m.gameObject.activeSelf, 300);
+		Assert.True(beside != null);
+		// And the next, glancing off a fireball, tells no old watcher.
 		Place("pfbMightyBall", 0f, 5f);
 		TestScene.Do("tap\nframes 2");
 		Assert.True(m.gameObject.activeSelf);
