@@ -27,10 +27,10 @@ public class FlyingItemMove : MonoBehaviour {
 
     void UpdatePosition () {
         if (enableSin) {
-            // The angle is in radians at 3 per second, so one bob lasts about 2.1 s. The 360 wrap
-            // only bounds the value.
+            // The angle is in radians at 3 per second, so one bob lasts about 2.1 s. The wrap at
+            // one turn bounds the value without a jump in the sine.
             deg += 3f * Time.deltaTime;
-            deg = Mathf.Repeat(deg, 360f);
+            deg = Mathf.Repeat(deg, Mathf.PI * 2f);
         }
 
         // Before bobbing starts, deg is 0, so the sin offset is zero while rising.
