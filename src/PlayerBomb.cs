@@ -29,7 +29,7 @@ public class PlayerBomb : GdMonoBehaviour
         GameManager.playerMuteki = true;
 
         // 落差を作る
-        yield return 0.3f;
+        yield return new WaitForSeconds(0.3f);
 
         // アニメーションの終了まである程度待つ
         {
