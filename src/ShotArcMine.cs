@@ -137,7 +137,7 @@ public class ShotArcMine : GdMonoBehaviour
 	{
 		// Casts over the distance covered this frame; with spd at 0 the distance is zero, so only
 		// overlaps at the current spot are found.
-		var hit = Physics2D.CircleCastAll(transform.position, rad, Vector2.up * -Mathf.Sign(spd), spd * Time.deltaTime, mask);
+		var hit = Physics2D.CircleCastAll(transform.position, rad, Vector2.up * -Mathf.Sign(spd), Mathf.Abs(spd) * Time.deltaTime, mask);
 		// Any wall or enemy contact this frame turns the shot into a mine.
 		bool removeBullet = false;
 		foreach (RaycastHit2D h in hit)
