@@ -72,8 +72,7 @@ public class PlayerSkillMulti : PlayerSkillEntry {
 	}
 
 	/// <summary>
-	/// The setter pushes the value down to every child entry, but the getter returns this object's
-	/// own base value, not the children's.
+	/// The canApply setter keeps the value and pushes it down to every child entry.
 	/// </summary>
 	public PlayerSkillEntry this[int idx] {
 		get {
@@ -92,6 +91,7 @@ public class PlayerSkillMulti : PlayerSkillEntry {
 			return base.canApply;
 		}
 		set {
+			base.canApply = value;
 			foreach( PlayerSkillEntry entry in list ) {
 				entry.canApply = value;
 			}
