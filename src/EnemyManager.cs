@@ -45,10 +45,11 @@ public class EnemyManager : GdSingleton<EnemyManager>
 	public static bool isExistEnemy {
 		get {
 			for (int i = 0; i < GdSingleton<EnemyManager>.instance.listEnemy.Count; ++i) {
-				if (GdSingleton<EnemyManager>.instance.listEnemy[i] == null) {
+				GameObject goEnemy = GdSingleton<EnemyManager>.instance.listEnemy[i];
+				if (goEnemy == null) {
 					continue;
 				}
-				EnemyBody eb = GdSingleton<EnemyManager>.instance.listEnemy[i].GetComponent<EnemyBody>();
+				EnemyBody eb = goEnemy.GetComponent<EnemyBody>();
 				if (eb.canBeHitByMissile) {
 					return true;
 				}
