@@ -14,6 +14,7 @@ public class EnemyGuillotineEngine : GdMonoBehaviour {
 	//===============================================
 	public event System.Action<EnemyGuillotineEngine> eventOnDestroyEngine;
 	public Side _side;
+	bool destroyed;
 	//===============================================
 	public Side side { get { return _side; } }
 	//-----------------------------------------------
@@ -25,6 +26,9 @@ public class EnemyGuillotineEngine : GdMonoBehaviour {
 	//-----------------------------------------------
 	public bool Damage(int power, DamageGiver giver)
     {
+		// A second hit before the deferred destroy is ignored, as EnemyBody ignores hits once dead.
+		if (destroyed) return false;
+		destroyed = true;
 		// Unity defers Destroy until the end of the frame, so transform.position below is still
 		// valid.
 		Destroy(gameObject);
