@@ -59,7 +59,7 @@ public class PlayerSkillTree : GdSingleton<PlayerSkillTree>
 		var go = GdMonoBehaviour.InstantiateGameObject(pfbButton);
 		var rt = (RectTransform)go.transform;
 		rt.SetParent(baseObj.transform);
-		rt.localScale = Vector2.one;
+		rt.localScale = Vector3.one;
 		rt.localPosition = pos;
 		var tb = go.GetComponent<UISkillTreeButton>();
 		// Passes the target SkillTree so that the button's click is routed to that branch.
