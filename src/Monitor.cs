@@ -54,6 +54,12 @@ public class Monitor : MonoBehaviour
 		mat = new Material(Shader.Find("Hidden/Monitor"));
 	}
 
+	private void OnDestroy()
+	{
+		// Runs in edit mode too, where Destroy may not be called.
+		DestroyImmediate(mat);
+	}
+
 	private void OnRenderImage(RenderTexture src, RenderTexture dest)
 	{
 		// 0.5625 times height over width: a 1920x1080 screen gives 0.5625*1080/1920 ≈ 0.316, and a

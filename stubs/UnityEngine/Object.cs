@@ -48,6 +48,10 @@ namespace UnityEngine {
 			if (IsNull(obj)) return;
 			EngineLoop.QueueDestroy(obj, t);
 		}
+		public static void DestroyImmediate(Object obj) {
+			if (IsNull(obj)) return;
+			EngineLoop.DestroyNow(obj);
+		}
 		#endregion
 
 		#region Find
