@@ -23,7 +23,7 @@ public class EnemyIcicle : GdMonoBehaviour
 	void OnHitMissile( Vector2 pos, DamageGiver giver )
 	{
 		SoundPlayer.Play( seShutter, 3f );
-		int num = pfbPiece.Length;
+		int pieceCount = pfbPiece.Length;
 		float width = 1f;
 		float pieceWidth = width / 2f;
 		// Pieces spawn 0.3 apart starting 0.3 left of centre, with x speeds starting at -0.5 and
@@ -32,10 +32,10 @@ public class EnemyIcicle : GdMonoBehaviour
 		Vector2 pos0 = transform.position;
 		float posGap = 0.3f;
 		pos0.x -= posGap;
-		for( int i=0; i<num; i++ ){
+		for( int i=0; i<pieceCount; i++ ){
 			GameObject obj = EnemyManager.InstantiateEnemy( pfbPiece[i], pos0 );
-			EnemyIciclePiece o = obj.GetComponent<EnemyIciclePiece>();
-			o.velocity = spd;
+			EnemyIciclePiece piece = obj.GetComponent<EnemyIciclePiece>();
+			piece.velocity = spd;
 			spd.x += pieceWidth;
 			pos0.x += posGap;
 		}
@@ -47,8 +47,8 @@ public class EnemyIcicle : GdMonoBehaviour
 	void Start()
 	{
 		vel.y = -initSpd;
-		MissileHitable d = GetComponent<MissileHitable>();
-		d.eventOnHit += OnHitMissile;
+		MissileHitable hitable = GetComponent<MissileHitable>();
+		hitable.eventOnHit += OnHitMissile;
 
 		SoundPlayer.Play( seBegin, 1f );
 	}

@@ -60,8 +60,8 @@ public class EnemyIronBall : GdMonoBehaviour
 		
 		animShield.Play( "Enemy06Sield_normal" );
 
-		MissileHitable d = GetComponent<MissileHitable>();
-		d.eventOnHit += OnHitMissile;
+		MissileHitable hitable = GetComponent<MissileHitable>();
+		hitable.eventOnHit += OnHitMissile;
 	}
 
 	void Start()
