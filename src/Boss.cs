@@ -74,7 +74,7 @@ public class Boss : GdMonoBehaviour
 		sklAnim.state.SetAnimation((int)TrackNo.Body, bodyAnimName, loop);
 	}
 
-	private void PlayWingAnimName( string name, bool loop=true )
+	private void PlayWingAnim( string name, bool loop=true )
 	{
 		if (name == wingAnimName)
 		{
@@ -94,7 +94,7 @@ public class Boss : GdMonoBehaviour
 	
 	void Start()
 	{
-		PlayWingAnimName( "move_center", true );
+		PlayWingAnim( "move_center", true );
 		
  		enemyBody = GetComponent<EnemyBody>();
 		enemyBody.eventOnDead += OnDead;
@@ -239,12 +239,12 @@ public class Boss : GdMonoBehaviour
 		float aimRotate = Mathf.Atan2( dir.y, dir.x ) * Mathf.Rad2Deg + 90.0f;
 		float rotate = transform.eulerAngles.z;
 		
-		float defRot = Mathf.DeltaAngle( aimRotate, rotate );
+		float difRot = Mathf.DeltaAngle( aimRotate, rotate );
 		// A 1 degree dead zone keeps the turn from jittering around the target angle.
-		if( Mathf.Abs(defRot) < 1.0f )
+		if( Mathf.Abs(difRot) < 1.0f )
 		{
 		}
-		else if( 0 < defRot )
+		else if( 0 < difRot )
 		{
 			rotate -= spd * Time.deltaTime;
 		}
@@ -377,7 +377,7 @@ public class Boss : GdMonoBehaviour
 		{
 			if( UnityEngine.Random.value > 0.3f )
 			{
-				PlayWingAnimName("move_center", true);
+				PlayWingAnim("move_center", true);
 				yield return UnityEngine.Random.Range(0.8f, 1.0f);
 			}
 			
@@ -402,11 +402,11 @@ public class Boss : GdMonoBehaviour
 		
 			if (0 < aimX)
 			{
-				PlayWingAnimName("move_right", true);
+				PlayWingAnim("move_right", true);
 			}
 			else
 			{
-				PlayWingAnimName("move_left", true);
+				PlayWingAnim("move_left", true);
 			}
 		
 			GdCoroutine corSpread = new GdCoroutine();

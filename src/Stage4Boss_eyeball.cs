@@ -108,8 +108,8 @@ public class Stage4Boss_eyeball : GdMonoBehaviour {
 			curDeg = GdUtil.NormalizeDegree(curDeg);
 			// Normalising the difference makes the laser turn the short way round, not across the
 			// 0/360 seam.
-			var def = GdUtil.NormalizeDegree(aimDeg - curDeg);
-			curDeg += def * coef * Time.deltaTime;
+			var dif = GdUtil.NormalizeDegree(aimDeg - curDeg);
+			curDeg += dif * coef * Time.deltaTime;
 			goLaser.transform.eulerAngles = Vector3.forward * curDeg;
 		}
 		// Then, as for a fixed shot, waits for the laser to go and tells the listeners.
@@ -127,8 +127,8 @@ public class Stage4Boss_eyeball : GdMonoBehaviour {
 			aimDeg = GdUtil.NormalizeDegree(aimDeg);
 			var curDeg = transform.eulerAngles.z;
 			curDeg = GdUtil.NormalizeDegree(curDeg);
-			var def = GdUtil.NormalizeDegree(aimDeg - curDeg);
-			curDeg += def * coef * Time.deltaTime;
+			var dif = GdUtil.NormalizeDegree(aimDeg - curDeg);
+			curDeg += dif * coef * Time.deltaTime;
 			transform.eulerAngles = Vector3.forward * curDeg;
 			yield return null;
 		}
