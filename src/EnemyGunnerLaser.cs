@@ -14,7 +14,7 @@ public class EnemyGunnerLaser : GdMonoBehaviour {
     /// Loops queue their successor here; Update starts it only after mainLoop.Update returns, so no
     /// loop restarts mainLoop from inside itself.
     /// </summary>
-    System.Collections.IEnumerator nextLoop;
+    IEnumerator nextLoop;
 	MissileHitable hitable;
 	EnemyBody enemyBody;
 	GdCoroutine mainLoop = new GdCoroutine();
@@ -114,11 +114,11 @@ public class EnemyGunnerLaser : GdMonoBehaviour {
 	{
 		sklAnim.state.SetAnimation(1, "open", true);
 		yield return 0.2f;
-		Vector2 tempV = Vector2.zero;
+		Vector2 savedVelocity = Vector2.zero;
 		// The drift speed is saved only when stopping, and restored after the beam ends.
 		if (stopWhenShoot)
         {
-			tempV = velocity;
+			savedVelocity = velocity;
 			velocity = Vector2.zero;
 		}
 		var go = InstantiateGameObjectAsChild(pfbLaserLong);
@@ -131,7 +131,7 @@ public class EnemyGunnerLaser : GdMonoBehaviour {
 		}
 		if (stopWhenShoot)
         {
-			velocity = tempV;
+			velocity = savedVelocity;
 		}
 		sklAnim.state.SetAnimation(1, "close", true);
 		yield return 0.2f;

@@ -28,7 +28,7 @@ public class GunnersLaserLong : GdMonoBehaviour {
 	public	State state { get; private set; }
 
 	private SpriteRenderer rendSight;
-	private float defScalX;
+	private float defScaleX;
 
 	private GdCoroutine mainLoop = new GdCoroutine();
 
@@ -94,7 +94,7 @@ public class GunnersLaserLong : GdMonoBehaviour {
 	IEnumerator MainLoop() {
 		state = State.Aiming;
 
-		defScalX = sight.transform.localScale.x;
+		defScaleX = sight.transform.localScale.x;
 		float defAlpha = rendSight.color.a;
 
 		sight.SetActive(true);
@@ -109,7 +109,7 @@ public class GunnersLaserLong : GdMonoBehaviour {
 			// Keeps the sight at least 10% of its default width so it never disappears before the
 			// shot.
 			scaleT = Mathf.Max(scaleT, 0.1f);
-			GdTransform.SetScaleX(sight.transform, defScalX * scaleT);
+			GdTransform.SetScaleX(sight.transform, defScaleX * scaleT);
 
 			Color col = rendSight.color;
 			col.a = Mathf.Lerp(1f, defAlpha, alphaT);

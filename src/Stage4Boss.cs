@@ -285,7 +285,7 @@ public class Stage4Boss : GdMonoBehaviour {
 
 		// The layer is temporarily switched to "Default" during the transition and restored at the
 		// end.
-		int tempLayer = this.gameObject.layer;
+		int orgLayer = this.gameObject.layer;
 		this.gameObject.layer = LayerMask.NameToLayer("Default");
 
 		this.loopNoEyeballs.Stop();
@@ -349,7 +349,7 @@ public class Stage4Boss : GdMonoBehaviour {
 		junkGen.Generate(DamageGiver.Other);
 		Destroy(go);
 
-		this.gameObject.layer = tempLayer;
+		this.gameObject.layer = orgLayer;
 
 		GameManager.ResumePlayerComboSec();
 	}
@@ -652,7 +652,7 @@ public class Stage4Boss : GdMonoBehaviour {
 		yield return WaitShooting(this.legs);
 	}
 
-	IEnumerator CorAllEyeballLaerVertically() {
+	IEnumerator CorAllEyeballLaserVertically() {
 		foreach (var leg in this.legs) {
 			leg.ShootVertically();
 		}
