@@ -21,8 +21,6 @@ public class MightyBall : GdMonoBehaviour {
 	}
 
 	void Update() {
-		Vector2 vel = velocity;
-
-		transform.Translate(vel * Time.deltaTime);
+		transform.Translate(velocity * Time.deltaTime);
 	}
 }

@@ -68,7 +68,7 @@ public class Stage3Boss_Center : GdMonoBehaviour {
 			dir.Normalize();
 			dir *= spd;
 
-			GameObject		go = EnemyManager.InstantiateEnemyWithPool( pfbShot, (Vector2)transform.position );
+			GameObject		go = EnemyManager.InstantiateEnemyWithPool( pfbShot, transform.position );
 			EnemyShot shot = go.GetComponent<EnemyShot>();
 			shot.velocity = dir;
 			yield return 0.02f;
@@ -88,7 +88,7 @@ public class Stage3Boss_Center : GdMonoBehaviour {
 		for ( int shot = 0 ; shot < 3 ; shot++ ) {
 			int max = 20;
 			for ( int bullet = 0 ; bullet < max ; bullet++ ) {
-				GameObject		go = EnemyManager.InstantiateEnemyWithPool( pfbShot, (Vector2)transform.position );
+				GameObject		go = EnemyManager.InstantiateEnemyWithPool( pfbShot, transform.position );
 				EnemyShot	s = go.GetComponent<EnemyShot>();
 				Vector2		v = GameManager.playerPos - (Vector2)transform.position;
 				v.x += UnityEngine.Random.Range( -shotRagX, shotRagX );

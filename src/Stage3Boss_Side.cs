@@ -52,7 +52,7 @@ public class Stage3Boss_Side : GdMonoBehaviour {
 
 	void Start() {
 		canGenExp = false;
-		defOfs = (Vector2)transform.localPosition;
+		defOfs = transform.localPosition;
 		enemyBody = GetComponent<EnemyBody>();
 		enemyBody.eventOnDead += OnDead;
 		alive = true;
@@ -133,7 +133,7 @@ public class Stage3Boss_Side : GdMonoBehaviour {
 			for ( float sec = 3f ; sec > 0f ; ) {
 				sec -= Time.deltaTime;
 				loopExplosion.Update();
-				Vector2 pos = (Vector2)transform.position;
+				Vector2 pos = transform.position;
 				pos.y -= 1f * Time.deltaTime;
 				transform.position = pos;
 				yield return null;
@@ -170,7 +170,7 @@ public class Stage3Boss_Side : GdMonoBehaviour {
 
 	IEnumerator DeadExplosion( float interval, float scale ) {
 		for ( ; ; ) {
-			Vector2 pos = (Vector2)transform.position;
+			Vector2 pos = transform.position;
 			pos.x += UnityEngine.Random.Range( -1f, 1f );
 			pos.y += UnityEngine.Random.Range( -1f, 1f );
 			ExplosionManager.Create( pos, scale
