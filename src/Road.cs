@@ -293,13 +293,11 @@ public class Road : GdMonoBehaviour {
 		for(int i = 0; i < len; ++i) {
 			var b = blocks[i];
 			var endCenter = lastCenter + b.slopeX;
-			// The names are swapped: leftMax here takes rightMin and rightMin takes leftMax, and
-			// the check below relies on exactly these values.
-			var leftMax = lastCenter + b.rightMin;
-			var rightMin = lastCenter + b.leftMax;
+			var rightMin = lastCenter + b.rightMin;
+			var leftMax = lastCenter + b.leftMax;
 
 			if(-limitCenter <= endCenter && endCenter <= limitCenter
-				&& -limitCenter <= leftMax && rightMin <= limitCenter)
+				&& -limitCenter <= rightMin && leftMax <= limitCenter)
 			{
 				rtn.Add(b);
 			}
