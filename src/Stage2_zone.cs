@@ -143,7 +143,7 @@ public class Stage2_zone : ZoneInStage {
         while (true) {
             yield return Random.Range(0.5f, 1.5f);
             
-            GameObject go = null, goGunner = null;
+            GameObject go = null, goZigzag = null;
 
             // Zone 1 from 40 percent progress sends gunners; zone 2 from 50 percent sends a
             // charging zigzag with each gunner; otherwise only zigzags. The wait tracks only go.
@@ -152,8 +152,8 @@ public class Stage2_zone : ZoneInStage {
             }
             else
             if (zoneNo == 2 && curProgress >= 0.5f) {
-                if (goGunner == null)
-                    goGunner = SpawnZigzag();
+                if (goZigzag == null)
+                    goZigzag = SpawnZigzag();
                 go = SpawnGunner();
             }
             else {

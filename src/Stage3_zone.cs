@@ -25,7 +25,7 @@ public class Stage3_zone : ZoneInStage {
     GdCoroutine loopGunnerLaser = new GdCoroutine();
     GdCoroutine loopGuillotine = new GdCoroutine();
     List<GameObject> listGunner = new List<GameObject>();
-    static System.Predicate<GameObject> op = e => e == null;
+    static System.Predicate<GameObject> isDestroyed = e => e == null;
 
     protected override void HookStart() {
         loopZone.Start(LoopZone());
@@ -34,7 +34,7 @@ public class Stage3_zone : ZoneInStage {
     protected override void HookUpdate() {
         // Destroyed gunners are pruned each frame so the cap of four in CreateGunnerLaser counts
         // only live ones.
-        listGunner.RemoveAll(op);
+        listGunner.RemoveAll(isDestroyed);
         
         loopZone.Update();
         loopZoneSub.Update();
@@ -255,10 +255,10 @@ public class Stage3_zone : ZoneInStage {
         pos.x -= (num - 1) * 0.5f * gap;
 
         for (int i = 0; i < num; i++) {
-            var go = CreateGunnerLaser(pos, -Vector2.up * 1.5f);
+            var gunner = CreateGunnerLaser(pos, -Vector2.up * 1.5f);
 
-            if (list != null && go != null)
-                list.Add(go.gameObject);
+            if (list != null && gunner != null)
+                list.Add(gunner.gameObject);
 
             pos.x += gap;
         }
@@ -273,12 +273,12 @@ public class Stage3_zone : ZoneInStage {
         float gap = 1.5f;
 
         for (int i = 0; i < num; i++) {
-            var go = CreateGunnerLaser(pos, velocity);
-            if (go != null)
-                go.stopWhenShoot = true;
+            var gunner = CreateGunnerLaser(pos, velocity);
+            if (gunner != null)
+                gunner.stopWhenShoot = true;
 
-            if (list != null && go != null)
-                list.Add(go.gameObject);
+            if (list != null && gunner != null)
+                list.Add(gunner.gameObject);
 
             pos.x += gap * leftRight;
         }
