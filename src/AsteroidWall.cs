@@ -167,8 +167,8 @@ public class AsteroidWall : GdMonoBehaviour
 	{
 		// Each next asteroid heads to the other side of x = 0, which makes the wall zigzag;
 		// Mathf.Sign(0) is 1, so x = 0 sends it left.
-		float ms = -Mathf.Sign(prev.transform.position.x);
-		Vector2 v = CreateDir(ms, desc.minSlopeDeg, desc.maxSlopeDeg);
+		float leftright = -Mathf.Sign(prev.transform.position.x);
+		Vector2 v = CreateDir(leftright, desc.minSlopeDeg, desc.maxSlopeDeg);
 		float gap = rnd.Range(desc.minGap, desc.maxGap);
 		float radius = rnd.Range(desc.minRadius, desc.maxRadius);
 		// Centre distance is prev radius + gap + new radius, e.g. 2 + 3 + 2.5 = 7.5, leaving a gap
