@@ -10,7 +10,7 @@ public class GameParam : GdSingleton<GameParam> {
     /// </summary>
     public static float scrollSpeed {
         get {
-            return !instance._dbgStopScroll ? ((int)GameManager.difficulty == (int)Difficulty.Normal ?
+            return !instance._dbgStopScroll ? (GameManager.difficulty == Difficulty.Normal ?
                  instance._scrollSpeedForNormal : instance._scrollSpeed) : 0f;
         }
     }

@@ -26,7 +26,7 @@ public class MMInput : GdSingleton<MMInput> {
                 shot = false;
                 moveTouchBegan = false;
                 moveTouch = false;
-                instance.moveTouchFingerId = -1;
+                instance.moveTouchFingerId = INVALID_FINGER_ID;
             }
         }
     }
@@ -105,11 +105,11 @@ public class MMInput : GdSingleton<MMInput> {
                 // 1 is only a marker that tracking has started; the first frame gives zero
                 // movement.
                 moveTouchFingerId = 1;
-                lastMoveTouchPos = (Vector2)Input.mousePosition;
-                moveTouchPos = (Vector2)Input.mousePosition;
+                lastMoveTouchPos = Input.mousePosition;
+                moveTouchPos = Input.mousePosition;
             } else {
                 lastMoveTouchPos = moveTouchPos;
-                moveTouchPos = (Vector2)Input.mousePosition;
+                moveTouchPos = Input.mousePosition;
             }
         }
     }
