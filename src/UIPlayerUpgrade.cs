@@ -155,7 +155,7 @@ public class UIPlayerUpgrade : GdSingleton<UIPlayerUpgrade> {
             return;
         }
         // The guard is set before the point check, so with zero points it stays set and later
-        // clicks are ignored until CorDeckSkillPoint clears it.
+        // clicks are ignored until CorDecSkillPoint clears it.
         waitNextBtn = true;
 
         if (GdSingleton<PlayerSkill>.instance.skillPoint <= 0) {
@@ -186,7 +186,7 @@ public class UIPlayerUpgrade : GdSingleton<UIPlayerUpgrade> {
         }
 
         // Runs for both outcomes, so one point is spent per successful click.
-        DeckSkillPoint(getSkill);
+        DecSkillPoint(getSkill);
     }
 
     void OnClickUpShot() {
@@ -201,8 +201,8 @@ public class UIPlayerUpgrade : GdSingleton<UIPlayerUpgrade> {
         OnClickBtnCommon(PlayerSkill.SkillType.Shield);
     }
 
-    void DeckSkillPoint(bool getSkill) {
-        corDecSkillPoint.Start(CorDeckSkillPoint(getSkill));
+    void DecSkillPoint(bool getSkill) {
+        corDecSkillPoint.Start(CorDecSkillPoint(getSkill));
     }
 
     /// <summary>
@@ -210,7 +210,7 @@ public class UIPlayerUpgrade : GdSingleton<UIPlayerUpgrade> {
     /// count. On reaching zero the buttons switch off here, unless a skill reward is pending, in
     /// which case OnFinishEffectAnim does it later.
     /// </summary>
-    IEnumerator CorDeckSkillPoint(bool getSkill) {
+    IEnumerator CorDecSkillPoint(bool getSkill) {
         UpdatePoint();
         GdSingleton<PlayerSkill>.instance.AddSkillPoint(-1);
 
