@@ -77,9 +77,9 @@ public class AchievementFlow : GdMonoBehaviour {
     /// run so LoopCheck can reveal them in order.
     /// </summary>
     private void SetUnlockedItem() {
-        elems = new UnlockElems[3];
-        results = new Result[3];
-        for (int typeIdx = 0; typeIdx < 3; ++typeIdx) {
+        elems = new UnlockElems[(int)Type.Num];
+        results = new Result[(int)Type.Num];
+        for (int typeIdx = 0; typeIdx < (int)Type.Num; ++typeIdx) {
             elems[typeIdx] = new UnlockElems();
             elems[typeIdx].check = new GameObject[itemNum];
             elems[typeIdx].txt = new Text[itemNum];
@@ -95,7 +95,7 @@ public class AchievementFlow : GdMonoBehaviour {
             GdSingleton<MMUnlockManager>.instance.unlockItem_shield
         };
 
-        for (int typeIdx = 0; typeIdx < 3; ++typeIdx) {
+        for (int typeIdx = 0; typeIdx < (int)Type.Num; ++typeIdx) {
             var elem = elems[typeIdx];
             var parent = goUi.transform.Find(strType[typeIdx]).gameObject;
 
@@ -245,7 +245,7 @@ public class AchievementFlow : GdMonoBehaviour {
     /// </summary>
     IEnumerator LoopCheck() {
         var hasBtn = false;
-        for (int typeIdx = 0; typeIdx < 3; ++typeIdx) {
+        for (int typeIdx = 0; typeIdx < (int)Type.Num; ++typeIdx) {
             var result = results[typeIdx];
             if (result.listChecks.Count == 0) continue;
 
@@ -276,7 +276,7 @@ public class AchievementFlow : GdMonoBehaviour {
         }
         // The Get buttons are only enabled once every queued check has played.
         if (hasBtn) {
-            for (int typeIdx = 0; typeIdx < 3; ++typeIdx) {
+            for (int typeIdx = 0; typeIdx < (int)Type.Num; ++typeIdx) {
                 var anim = elems[typeIdx].btnGet.GetComponent<Animator>();
                 anim.Play("Achievement_Get_Idle");
             }
@@ -308,7 +308,7 @@ public class AchievementFlow : GdMonoBehaviour {
             OnClickGet_Shield
         };
 
-        for (int typeIdx = 0; typeIdx < 3; ++typeIdx) {
+        for (int typeIdx = 0; typeIdx < (int)Type.Num; ++typeIdx) {
             if (results[typeIdx].hasAchievedThisTime) {
                 ++btnNum;
 
