@@ -23,13 +23,13 @@ public static class GdIntersection {
 		Vector2 d = b.p - a.p;
 		float cross = Cross( a.v, b.v );
 		if ( Mathf.Abs( cross ) < epsilon ) {
-			float len = a.v.sqrMagnitude;
-			if ( len < epsilon || Mathf.Abs( Cross( d, a.v ) ) >= epsilon ) {
+			float sqrLen = a.v.sqrMagnitude;
+			if ( sqrLen < epsilon || Mathf.Abs( Cross( d, a.v ) ) >= epsilon ) {
 				return result;
 			}
 			// Parallel on one line: b's ends as fractions along a.
-			float t0 = Dot( d, a.v ) / len;
-			float t1 = Dot( d + b.v, a.v ) / len;
+			float t0 = Dot( d, a.v ) / sqrLen;
+			float t1 = Dot( d + b.v, a.v ) / sqrLen;
 			result.hit = Mathf.Max( t0, t1 ) >= -epsilon && Mathf.Min( t0, t1 ) <= 1f + epsilon;
 			return result;
 		}
