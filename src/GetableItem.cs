@@ -9,11 +9,11 @@ public abstract class GetableItem : GdMonoBehaviour {
 
     void Start () {
         col = GetComponent<BoxCollider2D>();
-        var tmp = GetComponent<FlyingItemMove>();
-        if (tmp != null) {
+        var flyingMove = GetComponent<FlyingItemMove>();
+        if (flyingMove != null) {
             // Items that rise cannot be picked up until rising ends; items without FlyingItemMove
             // can be picked up at once.
-            tmp.eventOnFinishRising += () => can = true;
+            flyingMove.eventOnFinishRising += () => can = true;
         } else {
             can = true;
         }

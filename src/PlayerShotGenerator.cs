@@ -99,9 +99,9 @@ public class PlayerShotGenerator : GdMonoBehaviour {
 		}
 	}
 
-	void ShootMissile(float speed, float xOfx) {
+	void ShootMissile(float speed, float xOfs) {
 		// ミサイル発射
-		FlyingMissile missile = CreateMissile(new Vector2(0f, speed), GdSingleton<PlayerSkill>.instance.canPassThroughShot, xOfx);
+		FlyingMissile missile = CreateMissile(new Vector2(0f, speed), GdSingleton<PlayerSkill>.instance.canPassThroughShot, xOfs);
 		if( GdSingleton<PlayerSkill>.instance.canBoost ) {
 			missile.StartBoost();
 		}
@@ -196,9 +196,9 @@ public class PlayerShotGenerator : GdMonoBehaviour {
 		mainLoop.Start(MainLoop());
 	}
 
-	FlyingMissile CreateMissile(Vector2 velocity, bool passThrough, float xOfx = 0f) {
+	FlyingMissile CreateMissile(Vector2 velocity, bool passThrough, float xOfs = 0f) {
 		Vector2	position = GameManager.playerPos;
-		position.x	+= xOfx;
+		position.x	+= xOfs;
 
 		// 親が消えても大丈夫な様に、普通のミサイル生成関数を
 		// ポップして使わせる

@@ -137,10 +137,10 @@ public class ShotArcMine : GdMonoBehaviour
 	{
 		// Casts over the distance covered this frame; with spd at 0 the distance is zero, so only
 		// overlaps at the current spot are found.
-		var hit = Physics2D.CircleCastAll(transform.position, rad, Vector2.up * -Mathf.Sign(spd), Mathf.Abs(spd) * Time.deltaTime, mask);
+		var hits = Physics2D.CircleCastAll(transform.position, rad, Vector2.up * -Mathf.Sign(spd), Mathf.Abs(spd) * Time.deltaTime, mask);
 		// Any wall or enemy contact this frame turns the shot into a mine.
 		bool removeBullet = false;
-		foreach (RaycastHit2D h in hit)
+		foreach (RaycastHit2D h in hits)
 		{
 			// A wall counts as contact but deals no damage.
 			if (h.collider.tag == "Wall")
