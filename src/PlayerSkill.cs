@@ -561,7 +561,7 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
 			listShieldSkill.Add(new PlayerSkillDoubleShield());
 		}
 
-		lotNum = new int[3];
+		lotNum = new int[(int)SkillType.Num];
 	}
 
 	List<PlayerSkillElement>	GetList(SkillType type) {
@@ -917,8 +917,8 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
 	/// Each level is clamped to the range 0 to 10, matching statusLvMax and the inspector Range.
 	/// </summary>
 	public void AddShotSpeedLv(int add = 1) {
-		if ( shotSpeedLv + add > 10) {
-			_shotSpeedLv = 10;
+		if ( shotSpeedLv + add > statusLvMax) {
+			_shotSpeedLv = statusLvMax;
 		} else if ( _shotSpeedLv + add < 0) {
 			_shotSpeedLv = 0;
 		} else {
@@ -926,8 +926,8 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
 		}
 	}
 	public void AddBackupMissileLv(int add = 1) {
-		if ( backupMissileLv + add > 10) {
-			_backupMissileLv = 10;
+		if ( backupMissileLv + add > statusLvMax) {
+			_backupMissileLv = statusLvMax;
 		} else if ( backupMissileLv + add < 0) {
 			_backupMissileLv = 0;
 		} else {
@@ -935,8 +935,8 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
 		}
 	}
 	public void AddShieldLv(int add = 1) {
-		if ( shieldLv + add > 10) {
-			_shieldLv = 10;
+		if ( shieldLv + add > statusLvMax) {
+			_shieldLv = statusLvMax;
 		} else if ( shieldLv + add < 0) {
 			_shieldLv = 0;
 		} else {
