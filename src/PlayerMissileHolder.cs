@@ -135,8 +135,7 @@ public class PlayerMissileHolder : GdMonoBehaviour {
     // ミサイルが持ち上げられる高さの最高値
     public float backupMissileMaxY {
         get {
-            float ret = 4.5f;
-            return ret;
+            return 4.5f;
         }
     }
 

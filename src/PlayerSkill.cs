@@ -653,8 +653,7 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
 	public float curShotSpeed {
 		get {
 			const float a = 0.8f;
-			float ret = shotSpeed+ shotSpeedLv*a;
-			return ret;
+			return shotSpeed+ shotSpeedLv*a;
 		}
 	}
 
@@ -744,8 +743,7 @@ public class PlayerSkill : GdSingleton<PlayerSkill> {
  		float v = (combo * 0.25f);
 
 		// 最大値補正
-		int ret = UnityEngine.Mathf.Min((int)v, 10);
-		return ret;
+		return UnityEngine.Mathf.Min((int)v, 10);
 	}
 	#region スキル有無
 	
